@@ -1,0 +1,15 @@
+// Stand-in for the maker's CysabexStudioClass.Data.SQLTool: makes a text safe inside a quoted SQL literal.
+namespace CysabexStudioClass.Data
+{
+    public class SQLTool
+    {
+        public static string GetDataStr(string text)
+        {
+            if (text == null)
+            {
+                return "";
+            }
+            return text.Replace("'", "''");
+        }
+    }
+}
