@@ -151,7 +151,7 @@ public class SelrivanSESSPublic
         try
         {
             string msgpatch = System.Web.HttpContext.Current.Server.MapPath("..");
-            msgpatch = msgpatch.Substring(0, msgpatch.LastIndexOf(@"\")) + @"\Server_Plug_in\Abet_File\ServerMsgList\" + Guid.NewGuid().ToString("N") + ".sisenmsg";
+            msgpatch = msgpatch.Substring(0, msgpatch.LastIndexOf(Path.DirectorySeparatorChar)) + @"\Server_Plug_in\Abet_File\ServerMsgList\" + Guid.NewGuid().ToString("N") + ".sisenmsg";
 
             swriter = new StreamWriter(msgpatch, false, System.Text.Encoding.UTF8);
             swriter.WriteLine(isUserMsg.ToString());
@@ -180,7 +180,7 @@ public class SelrivanSESSPublic
     public static string GetUserDocumentPath()
     {
         string exePath = System.Web.HttpContext.Current.Server.MapPath("..");
-        exePath = exePath.Substring(0, exePath.LastIndexOf("\\"));
+        exePath = exePath.Substring(0, exePath.LastIndexOf(Path.DirectorySeparatorChar));
         string document_path = GetConfigValue(exePath + "\\DocumentConfig\\DocumentConfig.xml", "DocumentPath");
 
         return document_path;

@@ -176,7 +176,7 @@ public partial class Index : System.Web.UI.Page
         if (SelnoRex_Web_Static_Class._SelnoRex_Main_Service_DataBase_ConnStr == null)
         {
             string ConfigPath = Server.MapPath(".");
-            ConfigPath = ConfigPath.Substring(0, ConfigPath.LastIndexOf("\\")); 
+            ConfigPath = ConfigPath.Substring(0, ConfigPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)); 
             SelnoRex_Web_Static_Class._DataBaseTypeStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "DataBaseType");
             SelnoRex_Web_Static_Class._SelnoRex_Main_Service_DataBase_ConnStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "MainServerSQLConnStr");
             SelnoRex_Web_Static_Class._SelnoRex_User_DataBase_ConnStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "UserDataBaseSQLConnStr");

@@ -18,9 +18,9 @@ public partial class _Default : System.Web.UI.Page
         if (SelnoRex_Web_Static_Class._SelnoRex_Main_Service_DataBase_ConnStr == null)
         {
             string ConfigPath = Server.MapPath(".");
-            // Server.MapPath(".") names this page's folder; cutting at the last backslash gives
+            // Server.MapPath(".") names this page's folder; cutting at the last path separator gives
             // its parent, so Config.xml is read one level above the page.
-            ConfigPath = ConfigPath.Substring(0, ConfigPath.LastIndexOf("\\")); 
+            ConfigPath = ConfigPath.Substring(0, ConfigPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)); 
             SelnoRex_Web_Static_Class._DataBaseTypeStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "DataBaseType");
             SelnoRex_Web_Static_Class._SelnoRex_Main_Service_DataBase_ConnStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "MainServerSQLConnStr");
             SelnoRex_Web_Static_Class._SelnoRex_User_DataBase_ConnStr = this.GetConfigValue(ConfigPath + "\\Config.xml", "UserDataBaseSQLConnStr");

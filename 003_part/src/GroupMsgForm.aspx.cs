@@ -77,5 +77,15 @@ public partial class Client_GroupMsgForm : BasePage
 
         }
     }
-    
+
+    /// <summary>
+    /// 发送消息给当前群组，发送成功后清空输入框
+    /// </summary>
+    protected void btnSendMsg_Click(object sender, EventArgs e)
+    {
+        if (SelrivanSESSPublic.SendGroupMessage(base.UserNO, GroupID, txtMsg.Text))
+        {
+            txtMsg.Text = string.Empty;
+        }
+    }
 }

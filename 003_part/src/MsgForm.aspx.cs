@@ -70,4 +70,15 @@ public partial class Client_MsgForm : BasePage
         }
         
     }
+
+    /// <summary>
+    /// 发送消息给当前聊天的用户，发送成功后清空输入框
+    /// </summary>
+    protected void btnSendMsg_Click(object sender, EventArgs e)
+    {
+        if (SelrivanSESSPublic.SendUserMessageToOneUser(base.UserNO, ToUserNO, txtMsg.Text))
+        {
+            txtMsg.Text = string.Empty;
+        }
+    }
 }

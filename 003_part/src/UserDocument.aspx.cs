@@ -81,8 +81,8 @@ public partial class Client_UserDocument : BasePage
         {
             // Strips the parent path so only the folder's own name is shown; node values keep the
             // full path.
-            string _dirName = _dirs[i].Replace(paths + "\\", "");
-            string[] _dirNameArray = _dirName.Split('\\');
+            string _dirName = _dirs[i].Replace(paths + Path.DirectorySeparatorChar, "");
+            string[] _dirNameArray = _dirName.Split(Path.DirectorySeparatorChar);
 
 
             TreeNode _tn = new TreeNode();
