@@ -26,7 +26,7 @@ CREATE TABLE IF NOT EXISTS UserList (
   UserAddress varchar(200) NOT NULL DEFAULT '',
   UserWebSite varchar(200) NOT NULL DEFAULT '',
   UserLevel int NOT NULL DEFAULT 0,
-  UserRole varchar(100) NOT NULL DEFAULT ''
+  UserRole varchar(100) NOT NULL DEFAULT 'Users'
 );
 
 CREATE TABLE IF NOT EXISTS UserOnlineList (
@@ -100,6 +100,14 @@ CREATE TABLE IF NOT EXISTS MsgGroupUserList (
   IsAdmin int NOT NULL DEFAULT 0,
   MsgGroupState int NOT NULL DEFAULT 0
 );
+
+CREATE TABLE IF NOT EXISTS RoleTable (
+  RoleId varchar(100) NOT NULL PRIMARY KEY,
+  RoleName varchar(100) NOT NULL,
+  IsDefault int NOT NULL DEFAULT 0
+);
+
+INSERT IGNORE INTO RoleTable(RoleId, RoleName, IsDefault) VALUES ('Users', '普通用户', 1), ('Administrators', '管理员', 1);
 
 CREATE TABLE IF NOT EXISTS RoleTableItem (
   RoleId varchar(100) NOT NULL,

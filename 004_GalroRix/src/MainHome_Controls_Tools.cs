@@ -8,9 +8,17 @@ using System.Runtime.Remoting.Activation;
 using Microsoft.Win32;
 using System.ServiceProcess;
 using System.IO;
+using System.Collections.Generic;
+using System.Data;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace GalroRix
 {
+    public delegate void MyTreeViewAddTreeNodes(TreeView tv, TreeNode[] nodes);
+
+    public delegate void AddItemToListView(ListView lv, Queue<ListViewItem> llist);
+
    public partial class MainHome_Controls_Tools : Form
     {
         //启动时，加载用户组织结构
@@ -375,6 +383,11 @@ namespace GalroRix
                 //加载在线用户列表
                 LoadUserOnlineList_fun();
 
+                //加载角色、群组及栏目列表
+                LoadRoleList();
+                LoadMsgGroupList();
+                LoadLinkLableList();
+
                 //加载帮助文档
                 if (System.IO.File.Exists(Application.StartupPath + "\\SelnoRex-Help.rtf"))
                 {
@@ -688,7 +701,7 @@ namespace GalroRix
 
         private void 首选配置ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            StartConfigForm StartKonfig = new StartConfigForm();
+            StartConfig StartKonfig = new StartConfig();
             StartKonfig.ShowDialog(this);
             StartKonfig.Dispose();
         }
@@ -768,5 +781,190 @@ namespace GalroRix
         {
             this.WindowState = FormWindowState.Normal;
         }
+
+        #region 锁定密码
+        /// <summary>
+        /// 服务器设置中没有锁定密码时返回true；有则要求输入，相符才返回true
+        /// </summary>
+        private bool LockPassYN()
+        {
+            string lockPass = SelnoRex_Server_Static_Class.SelnoRex_Server_Static_ConfigClass.GetConfig("LockPass");
+            if (string.IsNullOrEmpty(lockPass))
+            {
+                return true;
+            }
+            using (Form passForm = new Form())
+            {
+                TextBox txtPass = new TextBox() { PasswordChar = '*', Location = new System.Drawing.Point(12, 36), Width = 260 };
+                Button btnOk = new Button() { Text = "确定", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(116, 68) };
+                Button btnCancel = new Button() { Text = "取消", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(197, 68) };
+                passForm.Text = "请输入服务器端程序登录密码";
+                passForm.ClientSize = new System.Drawing.Size(284, 104);
+                passForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+                passForm.StartPosition = FormStartPosition.CenterParent;
+                passForm.Controls.AddRange(new Control[] { new Label() { Text = "登录密码:", Location = new System.Drawing.Point(12, 12), AutoSize = true }, txtPass, btnOk, btnCancel });
+                passForm.AcceptButton = btnOk;
+                passForm.CancelButton = btnCancel;
+                if (passForm.ShowDialog(this) != DialogResult.OK)
+                {
+                    return false;
+                }
+                if (CysabexJM.MD5String(txtPass.Text, true) != lockPass)
+                {
+                    Dialog.ShowMsgBox("登录密码错误!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+            }
+            return true;
+        }
+        #endregion
+
+        #region 系统设置
+        /// <summary>
+        /// 显示已保存的自动重启服务设置
+        /// </summary>
+        private void SystemConfigLoad()
+        {
+            try
+            {
+                chkResetCheck.Checked = bool.Parse(SelnoRex_Controls_Service_Class.SelnoRex_Controls_Service_Static_Class.GetConfig("IsResetService"));
+                numResetH.Value = decimal.Parse(SelnoRex_Controls_Service_Class.SelnoRex_Controls_Service_Static_Class.GetConfig("ResetH"));
+                numResetM.Value = decimal.Parse(SelnoRex_Controls_Service_Class.SelnoRex_Controls_Service_Static_Class.GetConfig("ResetM"));
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+
+        #region 授权
+        /// <summary>
+        /// 检查授权文件(第一行为授权内容，第二行为其签名)，签名与公钥相符才算已授权
+        /// </summary>
+        private void LoadLicense()
+        {
+            isLicense = false;
+            string licensePath = Application.StartupPath + "\\SelnoRex-License.lic";
+            if (!File.Exists(licensePath))
+            {
+                return;
+            }
+            try
+            {
+                string[] lines = File.ReadAllLines(licensePath, Encoding.UTF8);
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+                {
+                    rsa.ImportParameters(ReadPublicKey(Convert.FromBase64String(_PublicKey)));
+                    isLicense = rsa.VerifyData(Encoding.UTF8.GetBytes(lines[0]), new SHA1CryptoServiceProvider(), Convert.FromBase64String(lines[1]));
+                }
+            }
+            catch (Exception ex)
+            {
+                SelnoRex_Server_Static_Class.SelnoRex_Server_LogFile_Class.Write_LogFile("授权文件无效:" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 从X.509公钥(SubjectPublicKeyInfo)中取出RSA的模数与指数
+        /// </summary>
+        private static RSAParameters ReadPublicKey(byte[] der)
+        {
+            int pos = 0;
+            ReadDer(der, ref pos, 0x30);
+            int algorithmLength = ReadDer(der, ref pos, 0x30);
+            pos += algorithmLength;
+            ReadDer(der, ref pos, 0x03);
+            pos++;
+            ReadDer(der, ref pos, 0x30);
+            RSAParameters p = new RSAParameters();
+            p.Modulus = ReadDerInteger(der, ref pos);
+            p.Exponent = ReadDerInteger(der, ref pos);
+            return p;
+        }
+
+        private static int ReadDer(byte[] der, ref int pos, byte tag)
+        {
+            if (der[pos++] != tag)
+            {
+                throw new CryptographicException("公钥格式错误");
+            }
+            int length = der[pos++];
+            if (length > 0x80)
+            {
+                int count = length - 0x80;
+                length = 0;
+                for (int i = 0; i < count; i++)
+                {
+                    length = (length << 8) | der[pos++];
+                }
+            }
+            return length;
+        }
+
+        private static byte[] ReadDerInteger(byte[] der, ref int pos)
+        {
+            int length = ReadDer(der, ref pos, 0x02);
+            int start = pos;
+            pos += length;
+            while (length > 1 && der[start] == 0)
+            {
+                start++;
+                length--;
+            }
+            byte[] value = new byte[length];
+            Array.Copy(der, start, value, 0, length);
+            return value;
+        }
+        #endregion
+
+        #region 列表加载公用
+        /// <summary>
+        /// 输入框获得焦点时打开输入法
+        /// </summary>
+        public static void SetIMEInput(object sender)
+        {
+            ((Control)sender).ImeMode = ImeMode.On;
+        }
+
+        private void MyTreeViewAddTreeNodes_Fun(TreeView tv, TreeNode[] nodes)
+        {
+            tv.Nodes.AddRange(nodes);
+        }
+
+        /// <summary>
+        /// 线程中加载客户端栏目列表
+        /// </summary>
+        private void LoadLinkLableList_fun()
+        {
+            try
+            {
+                DataTable dt = SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerLinkLabelGetList();
+                if (dt == null)
+                {
+                    IsLoadLinkLableList = false;
+                    return;
+                }
+                Queue<ListViewItem> qq = new Queue<ListViewItem>();
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    ListViewItem item = new ListViewItem();
+                    item.Name = dt.Rows[i]["LId"].ToString();
+                    item.Text = dt.Rows[i]["LTitle"].ToString();
+                    item.SubItems.Add(dt.Rows[i]["LLinkAddress"].ToString());
+                    item.SubItems.Add(dt.Rows[i]["LType"].ToString());
+                    item.SubItems.Add(dt.Rows[i]["LNewWindow"].ToString() == "1" ? "是" : "否");
+                    qq.Enqueue(item);
+                }
+                dt.Dispose();
+                this.Invoke(new MethodInvoker(listClientPageSet.Items.Clear));
+                this.Invoke(new AddItemToListView(AddItemToListView_Fun), new object[] { listClientPageSet, qq });
+            }
+            catch (Exception ex)
+            {
+                SelnoRex_Server_Static_Class.SelnoRex_Server_LogFile_Class.Write_LogFile("加载栏目列表异常:" + ex.ToString());
+            }
+            IsLoadLinkLableList = false;
+        }
+        #endregion
     }
 }

@@ -191,7 +191,7 @@ namespace GalroRix
 
                 // The service gets 20 s to start before the first query. A null result from
                 // GetSubServerList is treated as the database being unreachable or not attached.
-                CysabexTools.SystemServiceStart("SelnoRex-DataBase-Service");
+                CysabexSystemServiceTools.SystemServiceStart("SelnoRex-DataBase-Service");
                 Thread.Sleep(20000);
                 DataTable dt1 = ServerDatabaseClass.GetSubServerList();
                 if (dt1 == null)

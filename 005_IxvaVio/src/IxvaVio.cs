@@ -17,11 +17,18 @@ namespace IxvaVio
 
         public static string GetConfig(string itemName)
         {
+            return GetConfigFile(Application.StartupPath + @"\SubConfig\SubConfig.xml", itemName);
+        }
+
+        /// <summary>
+        /// 读取SystemConfig格式的配置文件(服务器端各配置文件共用)
+        /// </summary>
+        public static string GetConfigFile(string address, string itemName)
+        {
             string res = null;
             lock (configobj)
             {
                 // A missing file, unreadable XML or an absent item all return null to the caller.
-                string address = Application.StartupPath + @"\SubConfig\SubConfig.xml";
                
                 if (File.Exists(address))
                 {
@@ -48,11 +55,19 @@ namespace IxvaVio
 
         public static void SaveConfig(string ItemName, string ItemValue)
         {
+            SaveConfigFile(Application.StartupPath + @"\SubConfig\SubConfig.xml", ItemName, ItemValue);
+        }
+
+        /// <summary>
+        /// 写入SystemConfig格式的配置文件(服务器端各配置文件共用)
+        /// </summary>
+        public static void SaveConfigFile(string addresscls, string ItemName, string ItemValue)
+        {
             try
             {
                 // Skips the rewrite when the stored value already matches; a missing item reads as
                 // null, so saving null for an absent name also returns here.
-                if (GetConfig(ItemName) == ItemValue)
+                if (GetConfigFile(addresscls, ItemName) == ItemValue)
                 {
                     return;
                 }
@@ -60,8 +75,7 @@ namespace IxvaVio
                 // between the check and the rewrite.
                 lock (configobj)
                 {
-                    Directory.CreateDirectory(Application.StartupPath + @"\SubConfig");
-                    string addresscls = Application.StartupPath + @"\SubConfig\SubConfig.xml";
+                    Directory.CreateDirectory(addresscls.Substring(0, addresscls.LastIndexOfAny(new char[] { '\\', '/' })));
                     DataTable data = new DataTable("SystemConfig");
                     if (File.Exists(addresscls))
                     {
@@ -114,11 +128,19 @@ namespace IxvaVio
         }
         static object logobj = new object();
         public static void Write_LogFile(string txt)
+        {
+            Write_LogFile("SubServer", txt);
+        }
+
+        /// <summary>
+        /// 写入SystemLog下以logName开头的当日日志(服务器端日志共用)
+        /// </summary>
+        public static void Write_LogFile(string logName, string txt)
         {           
             // The date in the file name starts a new log file each day; the path is fixed before
             // the lock, so an entry written just after midnight can still go to the previous day's
             // file.
-            string logPath = Application.StartupPath + @"\SystemLog\SubServer" + DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
+            string logPath = Application.StartupPath + @"\SystemLog\" + logName + DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
             try
             {
                 
