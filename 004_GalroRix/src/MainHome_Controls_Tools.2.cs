@@ -422,7 +422,7 @@ namespace GalroRix
                 }
                 foreach (string s in tp)
                 {
-                    if (s.Substring(0, 12) != "CysabexUserNo:")
+                    if (s.Substring(0, 14) != "CysabexUserNo:")
                     {
                         return;
                     }
@@ -455,7 +455,7 @@ namespace GalroRix
                 }
                 foreach (string s in tp)
                 {
-                    if (s.Substring(0, 12) != "CysabexUserNo:")
+                    if (s.Substring(0, 14) != "CysabexUserNo:")
                     {
                         return;
                     }
@@ -471,7 +471,7 @@ namespace GalroRix
                 }
                 for (int i = 0; i < tp.Length; i++)
                 {
-                    tp[i] = tp[i].Substring(12);
+                    tp[i] = tp[i].Substring(14);
                 }
                 if (SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerUserRoleUserAdd(tNode.Name, tp))
                 {
