@@ -23,14 +23,7 @@ namespace SelnoRexService
 
         public static int Main(string[] args)
         {
-            // Started through a path joined with backslashes, Mono probes the wrong folder: load the
-            // stand-in library from the program's own folder.
-            string folder = Path.GetDirectoryName(Environment.GetCommandLineArgs()[0].Replace('\\', '/'));
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
-            {
-                string file = Path.Combine(folder, new System.Reflection.AssemblyName(e.Name).Name + ".dll");
-                return File.Exists(file) ? System.Reflection.Assembly.LoadFrom(file) : null;
-            };
+            StandIn.Loader.LoadFromProgramFolder();
             return Run(args);
         }
 

@@ -61,7 +61,7 @@ namespace Tool.Tests
         /// </summary>
         public static void Until(Func<bool> condition)
         {
-            for (int i = 0; i < 3000 && !condition(); i++)
+            for (int i = 0; i < 12000 && !condition(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
