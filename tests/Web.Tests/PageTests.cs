@@ -118,13 +118,13 @@ namespace Web.Tests
             string user = Db.NewUser(wg);
             Browser b = SignIn(user).Get("Client/FriendList.aspx");
             Assert.Equal(new[] { "联系人", dept, "临时联系人", "黑名单" }, b.Texts("TreeView_FriendList").ToArray());
-            string deptNode = b.Node("TreeView_FriendList", "销售部");
+            string deptNode = b.Node("TreeView_FriendList", dept);
             b.PostBack("TreeView_FriendList", deptNode);
             Assert.Contains("href=\"MsgForm.aspx?UserNO=" + colleague + "\"", b.Html);
             Assert.Contains("名" + colleague, b.Html);
 
             b.Get("Client/WorkGroupList.aspx");
-            b.PostBack("TreeView_WorkGroupList", b.Node("TreeView_WorkGroupList", "销售部"));
+            b.PostBack("TreeView_WorkGroupList", b.Node("TreeView_WorkGroupList", dept));
             Assert.Contains("名" + colleague, b.Html);
             Assert.Contains("名" + user, b.Html);
         }
