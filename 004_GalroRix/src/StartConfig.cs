@@ -77,7 +77,7 @@ namespace GalroRix
             ServiceInstall(System.Windows.Forms.Application.StartupPath + "\\SelnoRex-Sub-Service.exe", "SelnoRex-Sub-Service");
             ServiceInstall(System.Windows.Forms.Application.StartupPath + "\\SelnoRex-Sub-Info-Service.exe", "SelnoRex-Sub-Info-Service");
             ServiceInstall(System.Windows.Forms.Application.StartupPath + "\\SelnoRex-Remote-Manager-Service.exe", "SelnoRex-Remote-Manager-Service");
-            label3.Text="正在进行数据库配置。请稍候...";
+            this.Invoke(new MethodInvoker(delegate { label3.Text = "正在进行数据库配置。请稍候..."; }));
             if (rd_Mysql.Checked)
             {
                 DoMysqlConfig(null);
@@ -234,7 +234,7 @@ namespace GalroRix
                 #endregion
 
                 // Setting DialogResult closes the modal dialog with OK.
-                this.DialogResult = DialogResult.OK;
+                this.Invoke(new MethodInvoker(delegate { this.DialogResult = DialogResult.OK; }));
             }
             catch (Exception msg)
             {
@@ -249,7 +249,7 @@ namespace GalroRix
             // A blank instance name falls back to (local) before the connection test.
             if (txtSqlName.Text.Trim() == "")
             {
-                txtSqlName.Text = "(local)";
+                this.Invoke(new MethodInvoker(delegate { txtSqlName.Text = "(local)"; }));
             }
             // The connection is probed before any settings are saved, so an unreachable server
             // leaves the stored configuration untouched.
@@ -296,7 +296,7 @@ namespace GalroRix
                 // Unlike the MySQL path, this failure closes the dialog with Cancel instead of
                 // re-enabling the form.
                 this.Invoke(new ShowMsgVoid(ShowMsg), new object[] { "SQL数据库配置错误或未附加数据库!", MessageBoxButtons.OK, MessageBoxIcon.Hand });
-                this.DialogResult = DialogResult.Cancel;
+                this.Invoke(new MethodInvoker(delegate { this.DialogResult = DialogResult.Cancel; }));
                 return;
             }
             dt1.Dispose();
@@ -313,7 +313,7 @@ namespace GalroRix
             File.AppendAllText(IniPath, "", Encoding.Default);
             // Same steps as the MySQL path, but the SQL Server interface file is copied.
             File.Copy(System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig-SQL.xml", System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig.xml", true);
-            this.DialogResult = DialogResult.OK;
+            this.Invoke(new MethodInvoker(delegate { this.DialogResult = DialogResult.OK; }));
         }
 
         private bool IsConnected()
@@ -346,7 +346,7 @@ namespace GalroRix
 
         private void ServiceInstall(string service_path,string severName)
         {
-            label3.Text="配置服务:" + severName;
+            this.Invoke(new MethodInvoker(delegate { label3.Text = "配置服务:" + severName; }));
             // The first pass removes any existing service and waits 2 s, then launches InstallUtil
             // hidden. Each pass then checks for the service, and up to 10 checks are made 3 s
             // apart. The worst case is about 2 s + 30 s per service.
@@ -373,7 +373,7 @@ namespace GalroRix
             // and the database setup.
             if (!CysabexSystemServiceTools.SystemServiceExists(severName))
             {
-                Dialog.ShowMsgBox("系统服务:" + severName + " 启用失败!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                this.Invoke(new ShowMsgVoid(ShowMsg), new object[] { "系统服务:" + severName + " 启用失败!", MessageBoxButtons.OK, MessageBoxIcon.Hand });
             }
         }
 

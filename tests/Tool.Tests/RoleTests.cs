@@ -156,7 +156,7 @@ namespace Tool.Tests
                 Assert.Equal(DragDropEffects.Move, drag.Effect);
                 Ui.Call(tool, "treeRoleList_DragDrop", Roles(tool), drag);
                 Assert.Equal(second, RoleOfUser(users[1]));
-                Assert.Equal(0, members.Items.Count);
+                Assert.Empty(members.Items);
                 tool.Close();
             });
         }
