@@ -55,6 +55,36 @@ namespace Tool.Tests
         }
 
         [Fact]
+        public void G1_LockPasswordIsAskedOnlyWhenStored()
+        {
+            Ui.Run(() =>
+            {
+                MainHome_Controls_Tools tool = Ui.StartTool();
+                Assert.True((bool)Ui.Call(tool, "LockPassYN"));
+                SelnoRex_Server_Static_Class.SelnoRex_Server_Static_ConfigClass.SaveConfig("LockPass", CysabexJM.MD5String("锁定", true));
+                try
+                {
+                    foreach (string typed in new[] { "错误", "锁定" })
+                    {
+                        Ui.OnNextDialog(f => f.Controls.OfType<TextBox>().Any(), f =>
+                        {
+                            f.Controls.OfType<TextBox>().Single().Text = typed;
+                            f.AcceptButton.PerformClick();
+                        });
+                        var texts = Ui.Answer(DialogResult.OK);
+                        Assert.Equal(typed == "锁定", (bool)Ui.Call(tool, "LockPassYN"));
+                        Assert.Equal(typed == "锁定" ? new string[0] : new[] { "登录密码错误!" }, texts);
+                    }
+                }
+                finally
+                {
+                    SelnoRex_Server_Static_Class.SelnoRex_Server_Static_ConfigClass.SaveConfig("LockPass", "");
+                }
+                tool.Close();
+            });
+        }
+
+        [Fact]
         public void G2_FailedStartStopsTheControlsServiceAgain()
         {
             Ui.Run(() =>
