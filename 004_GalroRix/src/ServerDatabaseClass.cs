@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Text;
 using SelnoRex_DataBase_Class;
 using SelnoRex_Server_Static_Class;
 
@@ -58,21 +57,6 @@ namespace SelnoRex_Main_DataBase_Class
         private const string MainServer = "MainServerSQLConnStr";
 
         /// <summary>
-        /// 为IN列表生成参数(@前缀0,@前缀1...)
-        /// </summary>
-        private static string InParameters(string prefix, string[] list, List<string> items, List<object> values)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < list.Length; i++)
-            {
-                sb.Append((i > 0 ? "," : "") + "@" + prefix + i.ToString());
-                items.Add(prefix + i.ToString());
-                values.Add(list[i]);
-            }
-            return sb.ToString();
-        }
-
-        /// <summary>
         /// 对一组用户执行带IN条件的语句(用户列表为空时不执行)
         /// </summary>
         private static bool ModifyUsers(string sqlHead, string[] users, string[] items, object[] values, string functionName)
@@ -83,7 +67,7 @@ namespace SelnoRex_Main_DataBase_Class
             }
             List<string> allItems = new List<string>(items);
             List<object> allValues = new List<object>(values);
-            string inString = InParameters("UserNo", users, allItems, allValues);
+            string inString = IxvaVio.SelnoRex_Sub_Service_DataBase_Class.AddInParameters("UserNo", users, allItems, allValues);
             return ModifyDataBase(UserData, sqlHead + " Where UserNo In (" + inString + ")", allItems.ToArray(), allValues.ToArray(), functionName);
         }
 

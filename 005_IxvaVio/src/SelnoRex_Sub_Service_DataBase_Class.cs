@@ -4247,7 +4247,7 @@ namespace IxvaVio
         /// <summary>
         /// 为IN列表生成参数名(@前缀0,@前缀1...)，并把参数加入列表
         /// </summary>
-        private static string AddInParameters(string prefix, IList<string> list, List<string> items, List<object> values)
+        public static string AddInParameters(string prefix, IList<string> list, List<string> items, List<object> values)
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < list.Count; i++)
