@@ -114,10 +114,12 @@ namespace Tool.Tests
                 string wg = Db.NewWorkGroup("财务部" + mark);
                 string[] users = { Db.NewUser(wg), Db.NewUser(wg) };
                 Sub.ClientModifyUserDetail(users[0], "pw", "");
+                string first = "b" + mark;
+                string second = "c" + mark;
+                Server.ServerUserRoleAdd(first, first);
+                Server.ServerUserRoleAdd(second, second);
                 MainHome_Controls_Tools tool = Ui.StartTool();
                 Ui.Click(tool, "权限管理ToolStripMenuItem_Click");
-                string first = AddRole(tool, "b" + mark);
-                string second = AddRole(tool, "c" + mark);
                 Roles(tool).SelectedNode = Roles(tool).Nodes[first];
 
                 string[] found = null;
