@@ -516,7 +516,7 @@ namespace GalroRix
 
         private void btn_RemoveOne_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in this.listSelectItems.SelectedItems)
+            foreach (ListViewItem ltemT in new System.Collections.ArrayList(this.listSelectItems.SelectedItems))
             {
                 ltemT.Remove();
             }
@@ -524,7 +524,7 @@ namespace GalroRix
 
         private void btn_RemoveAll_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in this.listSelectItems.Items)
+            foreach (ListViewItem ltemT in new System.Collections.ArrayList(this.listSelectItems.Items))
             {
                 ltemT.Remove();
             }

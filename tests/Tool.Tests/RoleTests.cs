@@ -129,13 +129,29 @@ namespace Tool.Tests
                     Ui.Call(f, "btn_Serach_LinkClicked", f, null);
                     ListView result = Ui.Get<ListView>(f, "listSearchUserList");
                     found = users.Where(u => result.Items.ContainsKey(u)).ToArray();
-                    foreach (string u in users)
+                    ListView chosen = Ui.Get<ListView>(f, "listSelectItems");
+                    Action choose = () =>
                     {
-                        Ui.Get<TextBox>(f, "txt_Serach").Text = u;
-                        Ui.Call(f, "btn_Serach_LinkClicked", f, null);
-                        Assert.Equal("[财务部" + mark + "] ", result.Items[u].SubItems[4].Text);
-                        Ui.Click(f, "btn_AddAll_Click");
+                        foreach (string u in users)
+                        {
+                            Ui.Get<TextBox>(f, "txt_Serach").Text = u;
+                            Ui.Call(f, "btn_Serach_LinkClicked", f, null);
+                            Assert.Equal("[财务部" + mark + "] ", result.Items[u].SubItems[4].Text);
+                            Ui.Click(f, "btn_AddAll_Click");
+                        }
+                        Assert.Equal(2, chosen.Items.Count);
+                    };
+                    choose();
+                    foreach (ListViewItem item in chosen.Items)
+                    {
+                        item.Selected = true;
                     }
+                    Ui.Click(f, "btn_RemoveOne_Click");
+                    Assert.Empty(chosen.Items);
+                    choose();
+                    Ui.Click(f, "btn_RemoveAll_Click");
+                    Assert.Empty(chosen.Items);
+                    choose();
                     Ui.Click(f, "BtnOk_Click");
                 });
                 Ui.Click(tool, "指定用户ToolStripMenuItem_Click");
