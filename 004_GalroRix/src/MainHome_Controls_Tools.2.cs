@@ -53,8 +53,9 @@ namespace GalroRix
                 return;
             }
             // File.Delete does not throw when the file is missing. Each import therefore starts
-            // with an empty log.
-            string tfile = @"c:\selnoreximportdata.txt";
+            // with an empty log, kept in the install folder's SystemLog as MsgGroupImport keeps its own.
+            string tfile = Application.StartupPath + "\\SystemLog\\selnoreximportdata.txt";
+            System.IO.Directory.CreateDirectory(Application.StartupPath + "\\SystemLog");
             System.IO.File.Delete(tfile);
 
             CysabexStudioClass.Data.OleDBb odb = null;
@@ -108,14 +109,22 @@ namespace GalroRix
                 }
                 // The log only exists if at least one row failed, so it is opened only when
                 // something went wrong.
+                string tlog = "";
                 if (System.IO.File.Exists(tfile))
                 {
                     // Opens the log with whatever program the shell has associated with .txt
-                    // files.
-                    System.Diagnostics.Process.Start(tfile);
+                    // files; where none can open it, the message below names the log instead.
+                    try
+                    {
+                        System.Diagnostics.Process.Start(tfile);
+                    }
+                    catch
+                    {
+                        tlog = "\n失败记录见:" + tfile;
+                    }
                 }
                 tabControl1.SelectedTab = tab运行状态;
-                CysabexStudioClass.Dialog.ShowMsgBox("导入完成!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                CysabexStudioClass.Dialog.ShowMsgBox("导入完成!" + tlog, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (Exception ex)
             {
