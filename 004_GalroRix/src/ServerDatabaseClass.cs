@@ -338,6 +338,13 @@ namespace SelnoRex_Main_DataBase_Class
         {
             string[] items = { "MsgGroupId", "UserNo", "IsAdmin" };
             object[] values = { msgGroupId, userNo, isAdmin };
+            // A member already in the group is not inserted again.
+            DataTable dt = GetDataTable(UserData, "Select IsAdmin From MsgGroupUserList Where MsgGroupId =@MsgGroupId And UserNo =@UserNo", items, values, "ServerMsgGroupUserAdd");
+            if (dt != null && dt.Rows.Count > 0)
+            {
+                dt.Dispose();
+                return true;
+            }
             if (!ModifyDataBase(UserData, "INSERT INTO MsgGroupUserList(MsgGroupId,UserNo,IsAdmin) VALUES (@MsgGroupId,@UserNo,@IsAdmin)", items, values, "ServerMsgGroupUserAdd"))
             {
                 return false;
