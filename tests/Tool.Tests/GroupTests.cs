@@ -1,12 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using CysabexStudioClass;
 using GalroRix;
 using IxvaVio.Tests;
 using Xunit;
-using Server = SelnoRex_Main_DataBase_Class.ServerDatabaseClass;
 using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 
 namespace Tool.Tests
@@ -136,14 +138,7 @@ namespace Tool.Tests
                 string file = Path.Combine(Path.GetTempPath(), "notmdb-" + Guid.NewGuid().ToString("N") + ".mdb");
                 File.WriteAllText(file, "这不是数据库");
                 MainHome_Controls_Tools tool = Ui.StartTool();
-                Ui.OnNextDialog(f => f.Controls.OfType<Control>().Any(), f =>
-                {
-                    foreach (ComboBox name in All(f).OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown))
-                    {
-                        name.Text = file;
-                    }
-                    All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Contains("打开")).PerformClick();
-                });
+                ChooseFile(file);
                 var texts = Ui.Answer(DialogResult.OK);
                 Ui.Click(tool, "导入布谷鸟2010数据库ToolStripMenuItem_Click");
                 Assert.StartsWith("导入出现异常!", texts.Single());
@@ -161,7 +156,22 @@ namespace Tool.Tests
             });
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        /// <summary>
+        /// Answers the next file dialog with the file, as a user types its name and clicks Open.
+        /// </summary>
+        private static void ChooseFile(string file)
+        {
+            Ui.OnNextDialog(f => f.Controls.OfType<Control>().Any(), f =>
+            {
+                foreach (ComboBox name in All(f).OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown))
+                {
+                    name.Text = file;
+                }
+                All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Contains("打开")).PerformClick();
+            });
+        }
+
+        private static IEnumerable<Control> All(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
@@ -173,27 +183,107 @@ namespace Tool.Tests
             }
         }
 
+        /// <summary>
+        /// A 2010 database for the body: the test's own mdb-export, first on PATH, prints the CSV of each table, written beside the file.
+        /// </summary>
+        private static void With2010Tables(Dictionary<string, string> tables, Action<string> body)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mdb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "SelnoRexDb.mdb");
+            File.WriteAllText(file, "");
+            foreach (KeyValuePair<string, string> table in tables)
+            {
+                File.WriteAllText(file + "." + table.Key + ".csv", table.Value);
+            }
+            File.WriteAllText(Path.Combine(dir, "mdb-export"), "#!/bin/sh\nexec cat \"$1.$2.csv\"\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(dir, "mdb-export") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                body(file);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
+        private static string[] FailedRows(string log)
+        {
+            return File.ReadAllLines(log, Encoding.Default).Select(l => l.Substring(l.IndexOf("----") + 4)).ToArray();
+        }
+
         [Fact]
-        public void G7_ImportedRowsReachTheServerTables()
+        public void G7_Import2010TwiceLogsFailedRowsAndGoesOn()
         {
             string top = Db.NewId("wg");
             string sub = Db.NewId("wg");
-            Assert.True(Server.ServerWorkGroupAdd(top, "1", "导入总部", "", 1));
-            Assert.True(Server.ServerWorkGroupAdd(sub, top, "导入分部", "备注", 2));
-            Assert.False(Server.ServerWorkGroupAdd(sub, top, "重复", "", 3));
             string user = Db.NewId("i");
-            Assert.True(Server.ServerUserImport(user, CysabexJM.MD5String("pw", true), "导入用户", 1, 0, "主管", "5", "", "123", "456", "a@b.c", "", "", "", new[] { sub }));
-            Assert.False(Server.ServerUserImport(user, "x", "重复", 0, 0, "", "5", "", "", "", "", "", "", "", new[] { sub }));
-            Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "m", "pc", "v"));
-            Assert.Equal(new[] { sub }, Sub.ClientGetUserWorkGroupId(user));
-            Assert.Single(Sub.ClientGetWorkGroupList().Select("WorkGroupId ='" + sub + "' And PWorkGroupId ='" + top + "'"));
+            Dictionary<string, string> tables = new Dictionary<string, string>
+            {
+                { "WorkGroup", "WorkGroupId,PWorkGroupId,WorkGroupName,WorkGroupRemark,SortNum\n" + top + ",1,导入总部,,1\n" + sub + "," + top + ",导入分部,备注,2\n" },
+                { "UserList", "UserNo,UserPass,UserTName,UserSex,UserZW,UserRemark,UserTel,UserMobile,UserEmail,UserDetail,WorkGroupId\n"
+                    + user + "," + CysabexJM.MD5String("pw", true) + ",导入用户,1,主管,,123,456,a@b.c,," + sub + "\n" }
+            };
+            With2010Tables(tables, file => Ui.Run(() =>
+            {
+                MainHome_Controls_Tools tool = Ui.StartTool();
+                string log = Path.Combine(Application.StartupPath, "SystemLog", "selnoreximportdata.txt");
+                ChooseFile(file);
+                var texts = Ui.Answer(DialogResult.OK);
+                Ui.Click(tool, "导入布谷鸟2010数据库ToolStripMenuItem_Click");
+                Assert.Equal(new[] { "导入完成!" }, texts);
+                Assert.False(File.Exists(log));
+                Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "m", "pc", "v"));
+                Assert.Equal(new[] { sub }, Sub.ClientGetUserWorkGroupId(user));
+                Assert.Single(Sub.ClientGetWorkGroupList().Select("WorkGroupId ='" + sub + "' And PWorkGroupId ='" + top + "'"));
 
+                ChooseFile(file);
+                texts = Ui.Answer(DialogResult.OK);
+                Ui.Click(tool, "导入布谷鸟2010数据库ToolStripMenuItem_Click");
+                Assert.StartsWith("导入完成!", texts.Single());
+                Assert.Equal(new[] { "部门:" + top + "导入失败!", "部门:" + sub + "导入失败!", "用户:" + user + "导入失败!" }, FailedRows(log));
+                tool.Close();
+            }));
+        }
+
+        [Fact]
+        public void G7_MsgGroupImportTwiceKeepsEachMemberOnce()
+        {
+            string owner = Db.NewUser(null);
+            string member = Db.NewUser(null);
             string gid = Db.NewId("g");
-            Assert.True(Server.ServerMsgGroupAdd(gid, "导入群", "", "", 0, 0));
-            Assert.True(Server.ServerMsgGroupUserAdd(gid, user, 3));
-            Assert.Equal(user, Sub.ClientMsgGroupInfo(gid).Rows[0]["UserNo"]);
-            Assert.True(Sub.ClientMsgGroupAddMsgTo(gid, Db.NewId("m"), "other", new byte[] { 1 }, 0));
-            Assert.Equal(1, Sub.ClientMsgGroupGetMsgList(gid, user).Rows.Count);
+            Dictionary<string, string> tables = new Dictionary<string, string>
+            {
+                { "MsgGroupList", "MsgGroupId,MsgGroupName,MsgGroupDetail,MsgGroupRemark,MsgGroupType\n" + gid + ",导入群,,,1\n" },
+                { "MsgGroupUserList", "MsgGroupId,UserNo,IsAdmin\n" + gid + "," + owner + ",3\n" + gid + "," + member + ",0\n" }
+            };
+            Func<string[]> members = () => Db.Database("SelnoRex-User-DataBase").DTList("Select UserNo From MsgGroupUserList Where MsgGroupId =@MsgGroupId Order By UserNo",
+                new[] { "MsgGroupId" }, new object[] { gid }).Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToArray();
+            With2010Tables(tables, file => Ui.Run(() =>
+            {
+                MainHome_Controls_Tools tool = Ui.StartTool();
+                string log = Path.Combine(Application.StartupPath, "SystemLog", "selnorexImportMsgGroup.txt");
+                for (int run = 0; run < 2; run++)
+                {
+                    List<string> texts = null;
+                    Ui.OnNextDialog(f => f is MsgGroupImport, f =>
+                    {
+                        Ui.Get<TextBox>(f, "txtFile").Text = file;
+                        texts = Ui.Answer(DialogResult.OK);
+                        Ui.Click(f, "btn_Import_Click");
+                    });
+                    Ui.Click(tool, "导入布谷鸟2010群组ToolStripMenuItem_Click");
+                    Assert.StartsWith("导入完成!", texts.Single());
+                    Assert.Equal(new[] { owner, member }.OrderBy(u => u).ToArray(), members());
+                }
+                Ui.Until(() => !Ui.Get<bool>(tool, "IsLoadMsgGroupList") && Groups(tool).Items.ContainsKey(gid));
+                Assert.Equal(owner, Groups(tool).Items[gid].SubItems[3].Text);
+                Assert.Equal(new[] { "群组:" + gid + "导入失败!" }, FailedRows(log));
+                tool.Close();
+            }));
         }
     }
 }
