@@ -1,4 +1,5 @@
-// Stand-in for the maker's CysabexStudioClass.Data.SQLTool: makes a text safe inside a quoted SQL literal.
+// Stand-in for the maker's CysabexStudioClass.Data.SQLTool: makes a text safe inside a quoted SQL literal
+// (quotes doubled; backslashes doubled too, since MySQL/MariaDB read them as escapes there).
 namespace CysabexStudioClass.Data
 {
     public class SQLTool
@@ -9,7 +10,7 @@ namespace CysabexStudioClass.Data
             {
                 return "";
             }
-            return text.Replace("'", "''");
+            return text.Replace("\\", "\\\\").Replace("'", "''");
         }
     }
 }

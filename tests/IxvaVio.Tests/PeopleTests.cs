@@ -110,6 +110,7 @@ namespace IxvaVio.Tests
             Assert.Single(Sub.ClientSearchUserList(user).Rows.Cast());
             Assert.Single(Sub.ClientSearchUserList(wg, user, "名" + user).Rows.Cast());
             Assert.Single(Sub.ClientSearchUserList(user, "", false, 0, 20).Rows.Cast());
+            Assert.Null(Sub.ClientSearchUserList("", "\\') OR 1=1 #", false, 0, 20));
             Assert.Equal(2, Sub.ClientSearchUserList(wg, 1, "", "", "", "", false, 0, 20).Rows.Count);
             Assert.Null(Sub.ClientGetAllUserList(user, "bad"));
             Assert.Equal(users, Sub.ClientGetAllUserList(user, "pw").Rows.Count);
