@@ -91,7 +91,8 @@ namespace Web.Tests
             Assert.Equal("用户不存在，可以注册!", b.Post("txtUserNo", user, "__EVENTTARGET", "lnkCheckUser").Alert());
             b.Post("txtUserNo", user, "txt_NewPass", "pw", "txt_ReNewPass", "pw", "txtUsName", "注册者", "ddlGender", "2", "ddlAge", "30",
                 "txtPosition", "经理", "ddlWorkGroup", sub, "btnSubmit", "注册", "__EVENTTARGET", "");
-            Assert.Contains(b.Alert(), new[] { "用户注册成功!", "用户已注册，等待审核!" });
+            Assert.Equal("用户已注册，等待审核!", b.Alert());
+            Assert.Equal("0", Db.Database("SelnoRex-User-DataBase").DTList("Select UserState From UserList Where UserNo =@UserNo", new[] { "UserNo" }, new object[] { user }).Rows[0][0].ToString());
             Assert.Equal(new[] { sub }, Sub.ClientGetUserWorkGroupId(user));
             Assert.Equal("2", Sub.ClientGetMyInfo(user).Rows[0]["UserSex"].ToString());
         }
