@@ -157,7 +157,7 @@ namespace GalroRix
             try
             {
                 // The tree is cleared before the query runs, so it stays empty if the query fails.
-                treeRoleList.Nodes.Clear();
+                this.Invoke(new MethodInvoker(treeRoleList.Nodes.Clear));
 
                 DataTable dt = SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerUserRoleGetTable();
                 if (dt == null)
@@ -227,7 +227,7 @@ namespace GalroRix
                 // be selected.
                 this.EndInvoke(asy);
                 // With no roles at all, Nodes[0] throws. The catch below only logs that.
-                treeRoleList.SelectedNode = treeRoleList.Nodes[0];
+                this.Invoke(new MethodInvoker(delegate { treeRoleList.SelectedNode = treeRoleList.Nodes[0]; }));
             }
             catch (Exception ex)
             {
