@@ -32,7 +32,7 @@ namespace Tool.Tests
         }
 
         /// <summary>
-        /// Adds a role through RoleAddForm as the 添加角色 menu item does, and returns its id.
+        /// Adds a role through RoleAddForm as the 添加角色 menu item does, waits for the role list's loader, and returns its id.
         /// </summary>
         private static string AddRole(MainHome_Controls_Tools tool, string name)
         {
@@ -42,7 +42,8 @@ namespace Tool.Tests
                 Ui.Click(f, "btn_OK_Click");
             });
             Ui.Click(tool, "添加权限ToolStripMenuItem_Click");
-            Ui.Until(() => Roles(tool).Nodes.Cast<TreeNode>().Any(n => n.Text == name));
+            Ui.Until(() => !Ui.Get<bool>(tool, "IsLoadRoleList"));
+            Assert.False(tool.IsDisposed);
             return Roles(tool).Nodes.Cast<TreeNode>().Single(n => n.Text == name).Name;
         }
 
@@ -52,6 +53,7 @@ namespace Tool.Tests
             Ui.Run(() =>
             {
                 MainHome_Controls_Tools tool = Ui.StartTool();
+                Ui.Click(tool, "权限管理ToolStripMenuItem_Click");
                 string name = "a角色" + Guid.NewGuid().ToString("N").Substring(0, 6);
                 string id = AddRole(tool, name);
                 string[] tags = Roles(tool).Nodes.Cast<TreeNode>().Select(n => n.Tag.ToString()).ToArray();
@@ -114,12 +116,11 @@ namespace Tool.Tests
                 string wg = Db.NewWorkGroup("财务部" + mark);
                 string[] users = { Db.NewUser(wg), Db.NewUser(wg) };
                 Sub.ClientModifyUserDetail(users[0], "pw", "");
-                string first = "b" + mark;
-                string second = "c" + mark;
-                Server.ServerUserRoleAdd(first, first);
-                Server.ServerUserRoleAdd(second, second);
                 MainHome_Controls_Tools tool = Ui.StartTool();
                 Ui.Click(tool, "权限管理ToolStripMenuItem_Click");
+                string first = AddRole(tool, "b" + mark);
+                string second = AddRole(tool, "c" + mark);
+                Assert.NotNull(Roles(tool).Nodes[first]);
                 Roles(tool).SelectedNode = Roles(tool).Nodes[first];
 
                 string[] found = null;
