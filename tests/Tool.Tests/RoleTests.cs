@@ -54,8 +54,11 @@ namespace Tool.Tests
             {
                 MainHome_Controls_Tools tool = Ui.StartTool();
                 Ui.Click(tool, "权限管理ToolStripMenuItem_Click");
-                string name = "a角色" + Guid.NewGuid().ToString("N").Substring(0, 6);
-                string id = AddRole(tool, name);
+                string[] names = Enumerable.Range(0, 6).Select(i => "a角色" + Guid.NewGuid().ToString("N").Substring(0, 6)).ToArray();
+                string[] ids = names.Select(n => AddRole(tool, n)).ToArray();
+                Assert.All(ids, added => Assert.NotNull(Roles(tool).Nodes[added]));
+                string name = names[5];
+                string id = ids[5];
                 string[] tags = Roles(tool).Nodes.Cast<TreeNode>().Select(n => n.Tag.ToString()).ToArray();
                 Assert.Equal(tags.OrderByDescending(t => t).ToArray(), tags);
                 Assert.Contains(Roles(tool).Nodes.Cast<TreeNode>(), n => n.Name == "Users" && n.ImageKey == "role1");
