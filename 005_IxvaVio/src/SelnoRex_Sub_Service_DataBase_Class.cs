@@ -50,7 +50,7 @@ namespace IxvaVio
                     try
                     {
                         sr = new StreamReader(Application.StartupPath + @"\SubConfig\ConfigDataBaseType.ini", Encoding.UTF8);
-                        _DataBaseTypeStr = sr.ReadLine();
+                        _DataBaseTypeStr = sr.ReadLine() ?? _DataBaseTypeStr;
                     }
                     catch
                     {
@@ -616,7 +616,7 @@ namespace IxvaVio
                 {
                     user_mac = user_mac.Substring(0, 49);
                 }
-                if (dt.Rows[0]["UserMAC"].ToString() == user_mac)
+                if (dt.Rows[0]["UserMAC"].ToString() != "" && dt.Rows[0]["UserMAC"].ToString() != user_mac)
                 {
                     dt.Dispose();
                     return 2;
@@ -1301,6 +1301,10 @@ namespace IxvaVio
             string[] items = { "UserNo", "FriendId" };
             object[] values = { userNo, FriendId };
             DataTable dt = UserDataServerGetDataTable(msgSql, items, values, "ClientUserFriendAdd");
+            if (dt == null)
+            {
+                return false;
+            }
             if (dt.Rows.Count > 0)
             {
                 dt.Dispose();
@@ -3425,14 +3429,6 @@ namespace IxvaVio
                     return null;
                 }
 
-                #region 清空用户的消息列表
-
-                //重置消息列表
-                msgSql = "UPDATE MsgGroupMessageUserList SET MsgIdList ='' Where MsgGroupId =@MsgGroupId And UserNo =@UserNo";
-                UserMsgServerModifyDataBase(msgSql, items, values, "ClientMsgGroupGetMsgList");
-
-                #endregion
-
                 #region 从消息里获取
 
                 string[] msgIdArr = msgstr.Substring(0, msgstr.Length - 1).Split(';');
@@ -3441,6 +3437,17 @@ namespace IxvaVio
                 msgstr = AddInParameters("MsgId", msgIdArr, msgItems, msgValues);
                 msgSql = "Select MsgDetail,MsgType,MsgSender From MsgGroupMessageTable Where MsgGroupId =@MsgGroupId And MsgId In(" + msgstr + ") Order By MsgDataTime";
                 DataTable dtmsg = UserMsgServerGetDataTable(msgSql, msgItems.ToArray(), msgValues.ToArray(), "ClientMsgGroupGetMsgList");
+
+                #endregion
+
+                #region 清空用户的消息列表
+
+                //重置消息列表(读取失败时保留)
+                if (dtmsg != null)
+                {
+                    msgSql = "UPDATE MsgGroupMessageUserList SET MsgIdList ='' Where MsgGroupId =@MsgGroupId And UserNo =@UserNo";
+                    UserMsgServerModifyDataBase(msgSql, items, values, "ClientMsgGroupGetMsgList");
+                }
                 return dtmsg;
 
                 #endregion
@@ -3593,9 +3600,9 @@ namespace IxvaVio
             {
                 return false;
             }
-            string msgSql = "UPDATE AddMsgGroupRequest SET CState =@CState,AdminUserNo =@AdminUserNo,CDetail =@CDetail Where CId =@CId And CState = 0";
-            string[] items = { "CState", "AdminUserNo", "CDetail", "CId" };
-            object[] values = { cState, userNo, detail, cid };
+            string msgSql = "UPDATE AddMsgGroupRequest SET CState =@CState,AdminUserNo =@AdminUserNo,CDetail =@CDetail Where CId =@CId And MsgGroupId =@MsgGroupId And CState = 0";
+            string[] items = { "CState", "AdminUserNo", "CDetail", "CId", "MsgGroupId" };
+            object[] values = { cState, userNo, detail, cid, msgGroupId };
             return UserMsgServerModifyDataBase(msgSql, items, values, "ClientMsgGroupAddRequest");
         }
 
@@ -3760,9 +3767,12 @@ namespace IxvaVio
                 object[] values = { userNo };
                 dt = UserMsgServerGetDataTable(msgSql, items, values, "ClientPluginMsgGet");
 
-                //删除表
-                msgSql = "Delete From PlugInMsgTable Where PlugMsgToUserNo = @PlugMsgToUserNo";
-                UserMsgServerModifyDataBase(msgSql, items, values, "ClientPluginMsgGet");
+                //删除表(读取失败时保留消息)
+                if (dt != null)
+                {
+                    msgSql = "Delete From PlugInMsgTable Where PlugMsgToUserNo = @PlugMsgToUserNo";
+                    UserMsgServerModifyDataBase(msgSql, items, values, "ClientPluginMsgGet");
+                }
             }
             catch
             {
@@ -3821,6 +3831,10 @@ namespace IxvaVio
                     string[] itemsW1 = { "NotifyTo", "NotifyDateTime", "NotifyReaderList" };
                     object[] valuesW1 = { "%{" + groupid + "}%", DateTime.Now.AddDays(-5).ToString("yyyy-MM-dd"), "%{" + userNo + "}%" };
                     DataTable retTable1 = UserMsgServerGetDataTable(msgSql, itemsW1, valuesW1, "ClientNotifyGetList(部门)");
+                    if (retTable1 == null)
+                    {
+                        continue;
+                    }
                     for (int ia = 0; ia < retTable1.Rows.Count; ia++)
                     {
                         DataRow[] drs = retTable.Select("NotifyId ='" + retTable1.Rows[ia]["NotifyId"].ToString() + "'");
@@ -4059,9 +4073,17 @@ namespace IxvaVio
                 {
                     return true;
                 }
-                msgSql = "UPDATE NotifyTable SET NotifyReaderList =@NotifyReaderList Where NotifyId = @NotifyId";
+                switch (_DataBaseType)
+                {
+                    case DataBaseType.MYSQL:
+                        msgSql = "UPDATE NotifyTable SET NotifyReaderList =CONCAT(IFNULL(NotifyReaderList,''),@NotifyReaderList) Where NotifyId = @NotifyId";
+                        break;
+                    default:
+                        msgSql = "UPDATE NotifyTable SET NotifyReaderList =ISNULL(NotifyReaderList,'')+@NotifyReaderList Where NotifyId = @NotifyId";
+                        break;
+                }
                 string[] items1 = { "NotifyReaderList", "NotifyId" };
-                object[] values1 = { res + "{" + userNo + "}", notifyId };
+                object[] values1 = { "{" + userNo + "}", notifyId };
                 return UserMsgServerModifyDataBase(msgSql, items1, values1, "ClientNotifySetReaded");
             }
             catch

@@ -82,6 +82,9 @@ namespace IxvaVio.Tests
             Assert.Equal("欢迎", Sub.ClientMsgGroupAddRequestUserGet(asker, cid).Rows[0]["CDetail"]);
             Assert.True(Sub.ClientMsgGroupAddRequest(gid, asker, "再次"));
             string cid2 = Sub.ClientMsgGroupAddRequestGet(gid, owner).Rows[0]["CId"].ToString();
+            string own = Db.NewId("g");
+            Sub.ClientMsgGroupCreate(own, "自建", "", 0, asker);
+            Assert.False(Sub.ClientMsgGroupAddRequestSetState(cid2, own, asker, "自己同意", 1));
             Assert.True(Sub.ClientMsgGroupAddRequestSetState(cid2, gid, owner, "拒绝", 2));
             Assert.Single(Sub.ClientMsgGroupAddRequestUserGet(asker).Rows.Cast());
         }

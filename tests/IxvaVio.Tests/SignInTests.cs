@@ -41,8 +41,8 @@ namespace IxvaVio.Tests
             Assert.Equal(3, Sub.ClientUserLogin(new string('a', 101), "pw", "1", "mac", "pc", "v"));
             Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));
             Sub.ClientSetUserOnline(user, "1", "mac", "pc", "v");
-            Assert.Equal(2, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));
-            Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "othermac", "pc", "v"));
+            Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));
+            Assert.Equal(2, Sub.ClientUserLogin(user, "pw", "1", "othermac", "pc", "v"));
 
             Sub._SqlConnStr_UserData = "Server=127.0.0.1;Port=1;database=x;uid=root;pwd=123;Connection Timeout=2;";
             Assert.Equal(3, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));

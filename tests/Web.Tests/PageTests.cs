@@ -59,7 +59,7 @@ namespace Web.Tests
             string user = Db.NewUser(null);
             Browser b = _site.NewBrowser().Get("Default.aspx");
             Assert.Equal("没有当前用户！", b.Post("txt_UserNo", user, "txtUserpass", "bad", "Button1", "登录").Span("Label1"));
-            Sub.ClientSetUserOnline(user, "1", user);
+            SignIn(user);
             Assert.Equal("已经登录了！", b.Post("txt_UserNo", user, "txtUserpass", "pw", "Button1", "登录").Span("Label1"));
         }
 
