@@ -105,12 +105,13 @@ namespace IxvaVio
                     }
 
                     data.AcceptChanges();
-                    // The file is deleted before writing; if WriteXml then fails, the exception is
-                    // swallowed and every setting is gone.
-                    File.Delete(addresscls);
+                    // The settings are written to a temporary file first and replace the old file
+                    // only once fully written; if WriteXml fails, the old file stays as it was.
                     // The schema is written with the data so ReadXml can rebuild the columns on
                     // the next load.
-                    data.WriteXml(addresscls, XmlWriteMode.WriteSchema);
+                    data.WriteXml(addresscls + ".tmp", XmlWriteMode.WriteSchema);
+                    File.Delete(addresscls);
+                    File.Move(addresscls + ".tmp", addresscls);
                     data.Dispose();
                 }
             }
