@@ -291,13 +291,15 @@ public class SelrivanSESSPublic
         {
             SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct msg = msgList[i];
 
+            //消息文本编码后显示，只还原表情图片
+            msg.Detail = System.Web.HttpUtility.HtmlEncode(msg.Detail);
             if (msg.Detail.IndexOf("file:///" + DefaltFaceCode) >= 0)
             {
-                msg.Detail = msg.Detail.Replace("file:///" + DefaltFaceCode, @"../DefaltFace/");
+                msg.Detail = System.Text.RegularExpressions.Regex.Replace(msg.Detail, "&lt;img src=&quot;file:///" + DefaltFaceCode + "([^&]*)&quot;&gt;", "<img src=\"../DefaltFace/$1\">", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
 
             msg.Detail = DecodeMessage(msg.Detail);
-            string add_message_str = "<div class='touserinfo'>" + msg.UserNo + @" ( " + msg.UserNo + @" ) " + msg.MsgDateTime + "</div>" + "<div class='usermsg'>" + msg.Detail + "</div>";
+            string add_message_str = "<div class='touserinfo'>" + System.Web.HttpUtility.HtmlEncode(msg.UserNo) + @" ( " + System.Web.HttpUtility.HtmlEncode(msg.UserNo) + @" ) " + System.Web.HttpUtility.HtmlEncode(msg.MsgDateTime) + "</div>" + "<div class='usermsg'>" + msg.Detail + "</div>";
             MessageStr += add_message_str;
             msgList.RemoveAt(i);
         }
@@ -344,10 +346,9 @@ public class SelrivanSESSPublic
                             {
                                 SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct man = (SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct)obj;
                                 GetList.Add(man);
-                                break;
                             }
                         }
-                        catch { break; }
+                        catch { }
                     }
 
                 }

@@ -38,15 +38,19 @@ namespace Web.Tests
             string gid = Db.NewId("g");
             Sub.ClientMsgGroupCreate(gid, "组", "", 0, owner);
             Sub.ClientMsgGroupAddUserTo(gid, owner, new[] { member }, 0);
-            SelnoRex_UserMsg_Sturct msg = new SelnoRex_UserMsg_Sturct { UserNo = owner, Detail = "看<img src=\"file:///" + SelrivanSESSPublic.DefaltFaceCode + "1.gif\">", MsgDateTime = "2026-12-01 10:00:00" };
-            MemoryStream ms = new MemoryStream();
-            new BinaryFormatter().Serialize(ms, msg);
-            Assert.True(Sub.ClientMsgGroupAddMsgTo(gid, Db.NewId("m"), owner, ms.ToArray(), 0));
+            foreach (string detail in new[] { "看<img src=\"file:///" + SelrivanSESSPublic.DefaltFaceCode + "1.gif\">", "<b>粗体</b>" })
+            {
+                MemoryStream ms = new MemoryStream();
+                new BinaryFormatter().Serialize(ms, new SelnoRex_UserMsg_Sturct { UserNo = owner, Detail = detail, MsgDateTime = "2026-12-01 10:00:00" });
+                Assert.True(Sub.ClientMsgGroupAddMsgTo(gid, Db.NewId("m"), owner, ms.ToArray(), 0));
+            }
 
             List<SelnoRex_UserMsg_Sturct> list = SelrivanSESSPublic.GetGroupMessageList(gid, member);
-            Assert.Single(list);
+            Assert.Equal(2, list.Count);
             string html = SelrivanSESSPublic.GetMessage(list);
-            Assert.Equal("<div class='touserinfo'>" + owner + " ( " + owner + " ) 2026-12-01 10:00:00</div><div class='usermsg'>看<img src=\"../DefaltFace/1.gif\"></div>", html);
+            string info = "<div class='touserinfo'>" + owner + " ( " + owner + " ) 2026-12-01 10:00:00</div>";
+            Assert.Contains(info + "<div class='usermsg'>看<img src=\"../DefaltFace/1.gif\"></div>", html);
+            Assert.Contains(info + "<div class='usermsg'>&lt;b&gt;粗体&lt;/b&gt;</div>", html);
             Assert.Empty(list);
             Assert.Null(SelrivanSESSPublic.GetGroupMessageList(gid, member));
         }
