@@ -496,7 +496,10 @@ namespace GalroRix
                     CysabexStudioClass.Dialog.ShowMsgBox("指定角色失败!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                CysabexStudioClass.Dialog.ShowMsgBox("指定角色失败!\n" + ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         #endregion
 
@@ -604,7 +607,7 @@ namespace GalroRix
         #region 获取在线人员列表
         private void toolStripButton9_Click_1(object sender, EventArgs e)
         {
-            LoadUserOnlineList();
+            LoadUserOnlineList_fun();
         }
 
         /// <summary>
@@ -642,65 +645,70 @@ namespace GalroRix
                     IsLoadOnlineUserList = false;
                     return;
                 }
-                // The count compares online users against the total returned by
-                // ServerGetUserCount.
-                txt_OnlineState.Text = "当前在线人数:" + dt.Rows.Count.ToString() + "/" + SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerGetUserCount().ToString() + "             [用户数量无限制]";
                 Queue<ListViewItem> qq = new Queue<ListViewItem>();
-                foreach (ListViewItem item in listOnlineUsList.Items)
+                // The label and the listed items belong to the UI thread, so they are read and
+                // changed there.
+                this.Invoke(new MethodInvoker(delegate
                 {
-                    // Single quotes are doubled so a user number containing ' stays a valid
-                    // DataTable filter literal.
-                    DataRow[] _DataRow = dt.Select("UserNo ='" + item.Name.Replace("'", "''") + "'");
-                    if (_DataRow.Length == 0)
+                    // The count compares online users against the total returned by
+                    // ServerGetUserCount.
+                    txt_OnlineState.Text = "当前在线人数:" + dt.Rows.Count.ToString() + "/" + SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerGetUserCount().ToString() + "             [用户数量无限制]";
+                    foreach (ListViewItem item in listOnlineUsList.Items)
                     {
-                        // Items whose user is no longer online are queued here and removed after
-                        // the loop. Removing them during the foreach would change the collection
-                        // being enumerated.
-                        qq.Enqueue(item);
-                        continue;
+                        // Single quotes are doubled so a user number containing ' stays a valid
+                        // DataTable filter literal.
+                        DataRow[] _DataRow = dt.Select("UserNo ='" + item.Name.Replace("'", "''") + "'");
+                        if (_DataRow.Length == 0)
+                        {
+                            // Items whose user is no longer online are queued here and removed after
+                            // the loop. Removing them during the foreach would change the collection
+                            // being enumerated.
+                            qq.Enqueue(item);
+                            continue;
+                        }
+                        // Status codes outside 1–6 show as "在线".
+                        string online = "在线";
+                        switch (_DataRow[0]["UserOnline"].ToString())
+                        {
+                            case "1":
+                                online = "在线";
+                                break;
+                            case "2":
+                                online = "正忙";
+                                break;
+                            case "3":
+                                online = "隐身";
+                                break;
+                            case "4":
+                                online = "Web在线";
+                                break;
+                            case "5":
+                                online = "手机在线";
+                                break;
+                            case "6":
+                                online = "手机隐身";
+                                break;
+                        }
+                        // The SubItems indexes 1–6 must match the order in which cells are added for
+                        // new items below.
+                        item.SubItems[1].Text = online;
+                        item.SubItems[2].Text = _DataRow[0]["UserLoginDateTime"].ToString();
+                        item.SubItems[3].Text = _DataRow[0]["UserClientVesion"].ToString();
+                        item.SubItems[4].Text = _DataRow[0]["UserComputerName"].ToString();
+                        item.SubItems[5].Text = _DataRow[0]["SubServerName"].ToString();
+                        item.SubItems[6].Text = _DataRow[0]["UserTcpAddress"].ToString();
+                        // A matched row is deleted so it is not added again as a new item.
+                        // AcceptChanges then drops it from dt.Rows.
+                        _DataRow[0].Delete();
                     }
-                    // Status codes outside 1–6 show as "在线".
-                    string online = "在线";
-                    switch (_DataRow[0]["UserOnline"].ToString())
-                    {
-                        case "1":
-                            online = "在线";
-                            break;
-                        case "2":
-                            online = "正忙";
-                            break;
-                        case "3":
-                            online = "隐身";
-                            break;
-                        case "4":
-                            online = "Web在线";
-                            break;
-                        case "5":
-                            online = "手机在线";
-                            break;
-                        case "6":
-                            online = "手机隐身";
-                            break;
-                    }
-                    // The SubItems indexes 1–6 must match the order in which cells are added for
-                    // new items below.
-                    item.SubItems[1].Text = online;
-                    item.SubItems[2].Text = _DataRow[0]["UserLoginDateTime"].ToString();
-                    item.SubItems[3].Text = _DataRow[0]["UserClientVesion"].ToString();
-                    item.SubItems[4].Text = _DataRow[0]["UserComputerName"].ToString();
-                    item.SubItems[5].Text = _DataRow[0]["SubServerName"].ToString();
-                    item.SubItems[6].Text = _DataRow[0]["UserTcpAddress"].ToString();
-                    // A matched row is deleted so it is not added again as a new item.
-                    // AcceptChanges then drops it from dt.Rows.
-                    _DataRow[0].Delete();
-                }
-                dt.AcceptChanges();
+                    dt.AcceptChanges();
 
-                // The queue is emptied here and then reused for the new items.
-                while (qq.Count > 0)
-                {
-                    qq.Dequeue().Remove();
-                }
+                    // The queue is emptied here and then reused for the new items.
+                    while (qq.Count > 0)
+                    {
+                        qq.Dequeue().Remove();
+                    }
+                }));
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     ListViewItem item = new ListViewItem();
@@ -803,60 +811,65 @@ namespace GalroRix
                 }
                 Queue<ListViewItem> qq = new Queue<ListViewItem>();
 
-                foreach (ListViewItem item in listMsgGroup.Items)
+                // The listed items belong to the UI thread, so they are matched, updated and
+                // removed there.
+                this.Invoke(new MethodInvoker(delegate
                 {
-                    // Matching is by MsgGroupId, which is also the item Name. Quotes are escaped
-                    // for the filter.
-                    DataRow[] _DataRow = dt.Select("MsgGroupId = '" + item.Name.Replace("'", "''") + "'");
-                    if (_DataRow.Length == 0)
+                    foreach (ListViewItem item in listMsgGroup.Items)
                     {
-                        qq.Enqueue(item);
-                        continue;
-                    }
-                    item.SubItems[1].Text = _DataRow[0]["MsgGroupName"].ToString();
-                    item.SubItems[2].Text = _DataRow[0]["MsgGroupRemark"].ToString();
-                    item.SubItems[3].Text = _DataRow[0]["Creator"].ToString();
-                    item.SubItems[4].Text = _DataRow[0]["UserCount"].ToString();
-                    // Unknown level codes show as "普通", and unknown type codes show as "群组".
-                    string lvl = "普通";
-                    switch (_DataRow[0]["MsgGroupLevel"].ToString())
-                    {
-                        case "0":
-                            lvl = "普通";
-                            break;
-                        case "1":
-                            lvl = "高级";
-                            break;
-                        case "2":
-                            lvl = "超级";
-                            break;
-                    }
-                    item.SubItems[5].Text = lvl;
-                    string grouptype = "群组";
-                    switch (_DataRow[0]["MsgGroupType"].ToString())
-                    {
-                        case "0":
-                            grouptype = "群组";
-                            break;
-                        case "1":
-                            grouptype = "多人通讯";
-                            break;
-                        case "2":
-                            grouptype = "其它";
-                            break;
-                    }
-                    item.SubItems[6].Text = grouptype;
+                        // Matching is by MsgGroupId, which is also the item Name. Quotes are escaped
+                        // for the filter.
+                        DataRow[] _DataRow = dt.Select("MsgGroupId = '" + item.Name.Replace("'", "''") + "'");
+                        if (_DataRow.Length == 0)
+                        {
+                            qq.Enqueue(item);
+                            continue;
+                        }
+                        item.SubItems[1].Text = _DataRow[0]["MsgGroupName"].ToString();
+                        item.SubItems[2].Text = _DataRow[0]["MsgGroupRemark"].ToString();
+                        item.SubItems[3].Text = _DataRow[0]["Creator"].ToString();
+                        item.SubItems[4].Text = _DataRow[0]["UserCount"].ToString();
+                        // Unknown level codes show as "普通", and unknown type codes show as "群组".
+                        string lvl = "普通";
+                        switch (_DataRow[0]["MsgGroupLevel"].ToString())
+                        {
+                            case "0":
+                                lvl = "普通";
+                                break;
+                            case "1":
+                                lvl = "高级";
+                                break;
+                            case "2":
+                                lvl = "超级";
+                                break;
+                        }
+                        item.SubItems[5].Text = lvl;
+                        string grouptype = "群组";
+                        switch (_DataRow[0]["MsgGroupType"].ToString())
+                        {
+                            case "0":
+                                grouptype = "群组";
+                                break;
+                            case "1":
+                                grouptype = "多人通讯";
+                                break;
+                            case "2":
+                                grouptype = "其它";
+                                break;
+                        }
+                        item.SubItems[6].Text = grouptype;
 
-                    // The matched row is removed so only groups not already listed are appended
-                    // below.
-                    _DataRow[0].Delete();
-                }
-                dt.AcceptChanges();
+                        // The matched row is removed so only groups not already listed are appended
+                        // below.
+                        _DataRow[0].Delete();
+                    }
+                    dt.AcceptChanges();
 
-                while (qq.Count > 0)
-                {
-                    qq.Dequeue().Remove();
-                }
+                    while (qq.Count > 0)
+                    {
+                        qq.Dequeue().Remove();
+                    }
+                }));
 
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {

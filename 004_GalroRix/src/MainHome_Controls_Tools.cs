@@ -317,9 +317,9 @@ namespace GalroRix
         //程序加载时
         private void MainHome_Controls_Tools_Load(object sender, EventArgs e)
         {
-            // Any exception from a later step lands in the empty catch below. The remaining
-            // startup steps are then skipped with no message, so the order of the calls in this
-            // block matters.
+            // Any exception from a later step lands in the catch below, which shows it. The
+            // remaining startup steps are then skipped, so the order of the calls in this block
+            // matters.
             try
             {
                 //设置排序
@@ -396,8 +396,9 @@ namespace GalroRix
                     this.txt_helper.LoadFile(Application.StartupPath + "\\SelnoRex-Help.rtf");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Dialog.ShowMsgBox(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -614,8 +615,8 @@ namespace GalroRix
             string documentPath = System.Windows.Forms.Application.StartupPath + "\\SelnoRex-Controls-Config.ini";
 
             // A missing or unreadable config file makes ReadAllText throw. That exception reaches
-            // the catch in the Load handler and skips every later startup step. The file is read
-            // in the system's default ANSI encoding.
+            // the catch in the Load handler, which shows it and skips every later startup step.
+            // The file is read in the system's default ANSI encoding.
             string configText = System.IO.File.ReadAllText(documentPath, System.Text.Encoding.Default).Trim();
 
             // A config file that is empty or only whitespace means setup has been done, so no

@@ -153,6 +153,13 @@ namespace GalroRix
                 }
                 catch
                 {
+                    // A my.ini that cannot be written stops the installation; the catch below
+                    // shows the error.
+                    if (sw1 != null)
+                    {
+                        sw1.Dispose();
+                    }
+                    throw;
                 }
                 if (sw1 != null)
                 {
@@ -301,19 +308,28 @@ namespace GalroRix
             }
             dt1.Dispose();
 
-            string path = SelnoRex_Document_Static_Class.SelnoRex_Document_Static_Class.GetConfig("DocumentPath");
-            if ((path == "") || (path == null))
+            try
             {
-                path = Path.GetPathRoot(Application.StartupPath) + "SelnoRex_Documents";
+                string path = SelnoRex_Document_Static_Class.SelnoRex_Document_Static_Class.GetConfig("DocumentPath");
+                if ((path == "") || (path == null))
+                {
+                    path = Path.GetPathRoot(Application.StartupPath) + "SelnoRex_Documents";
+                }
+                Directory.CreateDirectory(path);
+                SelnoRex_Document_Static_Class.SelnoRex_Document_Static_Class.SaveConfig("DocumentPath", path);
+                string IniPath = Application.StartupPath + "\\SelnoRex-Controls-Config.ini";
+                File.Delete(IniPath);
+                File.AppendAllText(IniPath, "", Encoding.Default);
+                // Same steps as the MySQL path, but the SQL Server interface file is copied.
+                File.Copy(System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig-SQL.xml", System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig.xml", true);
+                this.Invoke(new MethodInvoker(delegate { this.DialogResult = DialogResult.OK; }));
             }
-            Directory.CreateDirectory(path);
-            SelnoRex_Document_Static_Class.SelnoRex_Document_Static_Class.SaveConfig("DocumentPath", path);
-            string IniPath = Application.StartupPath + "\\SelnoRex-Controls-Config.ini";
-            File.Delete(IniPath);
-            File.AppendAllText(IniPath, "", Encoding.Default);
-            // Same steps as the MySQL path, but the SQL Server interface file is copied.
-            File.Copy(System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig-SQL.xml", System.Windows.Forms.Application.StartupPath + "\\ControlConfig\\ControlConfig.xml", true);
-            this.Invoke(new MethodInvoker(delegate { this.DialogResult = DialogResult.OK; }));
+            catch (Exception msg)
+            {
+                // As on the MySQL path, a failed step re-enables the form and shows the error.
+                this.Invoke(new SetControlEnabledVoid(SetControlEnabled), new object[] { true });
+                this.Invoke(new ShowMsgVoid(ShowMsg), new object[] { msg.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand });
+            }
         }
 
         private bool IsConnected()

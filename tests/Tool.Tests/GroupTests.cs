@@ -43,10 +43,14 @@ namespace Tool.Tests
                 string member = Db.NewUser(null);
                 string gid = Db.NewId("g");
                 Sub.ClientMsgGroupCreate(gid, "旧群" + gid, "", 1, owner);
-                Sub.ClientMsgGroupAddUserTo(gid, owner, new[] { member }, 0);
                 MainHome_Controls_Tools tool = Ui.StartTool();
                 Ui.Click(tool, "通讯群组设置ToolStripMenuItem_Click");
+                Sub.ClientMsgGroupAddUserTo(gid, owner, new[] { member }, 0);
+                Groups(tool).Items[gid].EnsureVisible();
+                string later = Db.NewId("g");
+                Sub.ClientMsgGroupCreate(later, "后建" + later, "", 1, owner);
                 Refresh(tool);
+                Assert.True(Groups(tool).Items.ContainsKey(later));
                 Assert.Equal(new[] { gid, "旧群" + gid, "", owner, "2", "普通", "多人通讯" }, Groups(tool).Items[gid].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray());
 
                 string name = "新群" + Guid.NewGuid().ToString("N").Substring(0, 6);

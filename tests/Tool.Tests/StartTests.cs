@@ -85,6 +85,21 @@ namespace Tool.Tests
         }
 
         [Fact]
+        public void G1_FailedStartStepIsShown()
+        {
+            Ui.Run(() =>
+            {
+                Ui.PrepareInstall();
+                File.Delete(Path.Combine(Application.StartupPath, "SelnoRex-Controls-Config.ini"));
+                var texts = Ui.Answer(DialogResult.OK);
+                MainHome_Controls_Tools tool = new MainHome_Controls_Tools();
+                tool.Show();
+                Assert.Contains("SelnoRex-Controls-Config.ini", Assert.Single(texts));
+                tool.Close();
+            });
+        }
+
+        [Fact]
         public void G2_FailedStartStopsTheControlsServiceAgain()
         {
             Ui.Run(() =>
@@ -112,8 +127,10 @@ namespace Tool.Tests
                 Sub.ClientSetUserOnline(a, "2", "m", "pcA", "v1", "10.1.1.1");
                 Sub.ClientSetUserOnline(b, "5", "m", "pcB", "v1", "10.1.1.2");
                 MainHome_Controls_Tools tool = Ui.StartTool();
+                Assert.StartsWith("当前在线人数:", Ui.Get<TextBox>(tool, "txt_OnlineState").Text);
                 ListView list = Ui.Get<ListView>(tool, "listOnlineUsList");
                 Ui.Click(tool, "toolStripButton9_Click_1");
+                Ui.Until(() => !Ui.Get<bool>(tool, "IsLoadOnlineUserList"));
                 ListViewItem itemA = list.Items[a];
                 Assert.Equal("名" + a + "(" + a + ")", itemA.Text);
                 Assert.Equal(new[] { "正忙", "v1", "pcA", Db.ServerName, "10.1.1.1" }, new[] { 1, 3, 4, 5, 6 }.Select(i => itemA.SubItems[i].Text).ToArray());
@@ -123,6 +140,7 @@ namespace Tool.Tests
 
                 Sub.ServerUserOutline(b);
                 Ui.Click(tool, "toolStripButton9_Click_1");
+                Ui.Until(() => !Ui.Get<bool>(tool, "IsLoadOnlineUserList"));
                 Assert.False(list.Items.ContainsKey(b));
 
                 ColumnClickEventArgs byName = new ColumnClickEventArgs(0);

@@ -46,6 +46,7 @@ namespace Tool.Tests
                 {
                     error = e;
                 }
+                Control.CheckForIllegalCrossThreadCalls = false;
             });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
@@ -140,6 +141,8 @@ namespace Tool.Tests
 
         /// <summary>
         /// The tool started as a user starts it: shown, its Load sequence run and its lists loaded.
+        /// From then on until the test ends, a control touched from another thread throws, as under
+        /// the debugger on .NET.
         /// </summary>
         public static MainHome_Controls_Tools StartTool()
         {
@@ -147,6 +150,7 @@ namespace Tool.Tests
             MainHome_Controls_Tools tool = new MainHome_Controls_Tools();
             tool.Show();
             Until(() => !Get<bool>(tool, "IsLoadRoleList") && !Get<bool>(tool, "IsLoadMsgGroupList") && !Get<bool>(tool, "IsLoadLinkLableList") && !Get<bool>(tool, "IsLoadOnlineUserList"));
+            Control.CheckForIllegalCrossThreadCalls = true;
             return tool;
         }
     }
