@@ -36,7 +36,7 @@ public partial class Index : System.Web.UI.Page
         
         // Gender and age are parsed from drop-down values, which are always integers because
         // InitAge and the markup supply them.
-        int cNCUResult = IxvaVio.SelnoRex_Sub_Service_DataBase_Class.ClientCreateNewUser(this.txtUserNo.Text,
+        int cNCUResult = IxvaVio.SelnoRex_Sub_Service_DataBase_Class.ClientCreateNewUser(this.txtUserNo.Text.Trim(),
             this.txt_NewPass.Text, this.txtUsName.Text, int.Parse(this.ddlGender.SelectedValue), int.Parse(this.ddlAge.SelectedValue),
             this.txtPosition.Text, this.ddlWorkGroup.SelectedValue);
 
@@ -70,7 +70,10 @@ public partial class Index : System.Web.UI.Page
         {
             DataTable dt = IxvaVio.SelnoRex_Sub_Service_DataBase_Class.ClientGetWorkGroupList();
             if (dt == null)
+            {
+                ShowMessage("系统异常，请稍后再试!");
                 return;
+            }
 
             // Clone copies only the schema, so todt starts empty and receives rows in display
             // order.
@@ -96,6 +99,7 @@ public partial class Index : System.Web.UI.Page
         }
         catch
         { 
+            ShowMessage("系统异常，请稍后再试!");
         }
     }
 

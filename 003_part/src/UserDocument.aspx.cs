@@ -41,8 +41,8 @@ public partial class Client_UserDocument : BasePage
 
 
 
-        // Response.End throws ThreadAbortException, which this empty catch also swallows, along
-        // with any IO error.
+        // Response.End throws ThreadAbortException, which the last catch swallows; an IO error
+        // (a deleted or locked file) restores the page's own output and reports the failure.
         try
         {
                 if (string.IsNullOrEmpty(fullFileName)) return;
@@ -58,6 +58,11 @@ public partial class Client_UserDocument : BasePage
                 Response.WriteFile(_fi.FullName);
                 Response.Flush();
                 Response.End();
+        }
+        catch (IOException)
+        {
+            Response.ClearHeaders();
+            ClientScript.RegisterClientScriptBlock(typeof(System.Web.UI.Page), "msg", "<script type=\"text/javascript\"> alert(\"文件下载失败!\");</script>");
         }
         catch { }
     }
