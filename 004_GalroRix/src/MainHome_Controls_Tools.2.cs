@@ -645,14 +645,15 @@ namespace GalroRix
                     IsLoadOnlineUserList = false;
                     return;
                 }
+                // The count compares online users against the total returned by
+                // ServerGetUserCount.
+                string onlineState = "当前在线人数:" + dt.Rows.Count.ToString() + "/" + SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerGetUserCount().ToString() + "             [用户数量无限制]";
                 Queue<ListViewItem> qq = new Queue<ListViewItem>();
                 // The label and the listed items belong to the UI thread, so they are read and
-                // changed there.
+                // changed there; the count query above stays on this thread.
                 this.Invoke(new MethodInvoker(delegate
                 {
-                    // The count compares online users against the total returned by
-                    // ServerGetUserCount.
-                    txt_OnlineState.Text = "当前在线人数:" + dt.Rows.Count.ToString() + "/" + SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerGetUserCount().ToString() + "             [用户数量无限制]";
+                    txt_OnlineState.Text = onlineState;
                     foreach (ListViewItem item in listOnlineUsList.Items)
                     {
                         // Single quotes are doubled so a user number containing ' stays a valid
