@@ -607,13 +607,13 @@ namespace GalroRix
         #region 获取在线人员列表
         private void toolStripButton9_Click_1(object sender, EventArgs e)
         {
-            LoadUserOnlineList_fun();
+            LoadUserOnlineList();
         }
 
         /// <summary>
         /// 线程调用加载
         /// </summary>
-        private void LoadUserOnlineList_fun()
+        private void LoadUserOnlineList()
         {
             // Waits 200 ms before checking the busy flag, then does the load on a background
             // thread.
@@ -625,15 +625,15 @@ namespace GalroRix
             // The flag is set before the thread starts, so a second call made in between returns
             // early.
             IsLoadOnlineUserList = true;
-            Thread bbthread = new Thread(new ThreadStart(LoadUserOnlineList));
-            bbthread.IsBackground = true;
-            bbthread.Start();
+            Thread loadThread = new Thread(new ThreadStart(LoadUserOnlineList_fun));
+            loadThread.IsBackground = true;
+            loadThread.Start();
         }
 
         /// <summary>
         /// 获取在线用户列表
         /// </summary>
-        private void LoadUserOnlineList()
+        private void LoadUserOnlineList_fun()
         {
             try
             {
@@ -766,7 +766,7 @@ namespace GalroRix
         {
             // The online list and the group list both use this method, and the lock keeps their
             // updates apart.
-            lock (clocccss)
+            lock (listViewLock)
             {
                 ListViewItem[] lvi = new ListViewItem[llist.Count];
                 for (int i = 0; i < lvi.Length; i++)
@@ -1096,9 +1096,9 @@ namespace GalroRix
                 return;
             }
             IsLoadLinkLableList = true;
-            Thread bbthread = new Thread(new ThreadStart(LoadLinkLableList_fun));
-            bbthread.IsBackground = true;
-            bbthread.Start();
+            Thread loadThread = new Thread(new ThreadStart(LoadLinkLableList_fun));
+            loadThread.IsBackground = true;
+            loadThread.Start();
         }
         #endregion
     }

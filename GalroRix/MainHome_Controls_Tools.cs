@@ -303,7 +303,7 @@ namespace GalroRix
         private string _PublicKey = "MIGdMA0GCSqGSIb3DQEBAQUAA4GLADCBhwKBgQCeH4EwWro0mq0q1VmoU79pPgArZCaJkGUQ9JC4nzv5KtChmDNh5s/KsBWglTqBgYgStAMttidiBNPPYbwr9FRZYUi5rP8v5wSJBgqNrxDUqXIkOvs53aYi1u9sKq64xxhOSRlVyXTCG+ZmcfGror7sEzcaxkyyMM4qxBbGLUN6YwIBAw==";
 
         //引用锁
-        private object clocccss = new object();
+        private object listViewLock = new object();
 
         /// <summary>
         /// 
@@ -381,7 +381,7 @@ namespace GalroRix
                 LoadLicense();
 
                 //加载在线用户列表
-                LoadUserOnlineList_fun();
+                LoadUserOnlineList();
 
                 //加载角色、群组及栏目列表
                 LoadRoleList();
@@ -626,12 +626,12 @@ namespace GalroRix
                 return true;
             }
 
-            StartConfig ConfigFrom = new StartConfig();
+            StartConfig ConfigForm = new StartConfig();
             // Only an OK result counts as completed setup. Any other result makes the caller exit
             // the program.
-            if (ConfigFrom.ShowDialog(this) == DialogResult.OK)
+            if (ConfigForm.ShowDialog(this) == DialogResult.OK)
             {
-                ConfigFrom.Dispose();
+                ConfigForm.Dispose();
                 return true;
             }
             return false;
@@ -702,9 +702,9 @@ namespace GalroRix
 
         private void 首选配置ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            StartConfig StartKonfig = new StartConfig();
-            StartKonfig.ShowDialog(this);
-            StartKonfig.Dispose();
+            StartConfig ConfigForm = new StartConfig();
+            ConfigForm.ShowDialog(this);
+            ConfigForm.Dispose();
         }
 
         private void 系统设置ToolStripMenuItem_Click(object sender, EventArgs e)

@@ -500,33 +500,33 @@ namespace GalroRix
 
         private void btn_AddAll_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in this.listSearchUserList.Items)
+            foreach (ListViewItem itemT in this.listSearchUserList.Items)
             {
-                addtouser(ltemT);
+                addtouser(itemT);
             }
         }
 
         private void btn_AddOne_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in this.listSearchUserList.SelectedItems)
+            foreach (ListViewItem itemT in this.listSearchUserList.SelectedItems)
             {
-                addtouser(ltemT);
+                addtouser(itemT);
             }
         }
 
         private void btn_RemoveOne_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in new System.Collections.ArrayList(this.listSelectItems.SelectedItems))
+            foreach (ListViewItem itemT in new System.Collections.ArrayList(this.listSelectItems.SelectedItems))
             {
-                ltemT.Remove();
+                itemT.Remove();
             }
         }
 
         private void btn_RemoveAll_Click(object sender, System.EventArgs e)
         {
-            foreach (ListViewItem ltemT in new System.Collections.ArrayList(this.listSelectItems.Items))
+            foreach (ListViewItem itemT in new System.Collections.ArrayList(this.listSelectItems.Items))
             {
-                ltemT.Remove();
+                itemT.Remove();
             }
         }
 
@@ -538,14 +538,14 @@ namespace GalroRix
                 return;
             }
 
-            ListViewItem ltemR = new ListViewItem();
-            ltemR.Name = lvi.Name;
+            ListViewItem itemR = new ListViewItem();
+            itemR.Name = lvi.Name;
             // Display text is name plus login, e.g. "Wang" and "wang01" give "Wang(wang01)".
-            ltemR.Text = lvi.Text + "(" + lvi.SubItems[1].Text + ")";
-            ltemR.ImageKey = lvi.ImageKey;
-            ltemR.ToolTipText = lvi.Text;
+            itemR.Text = lvi.Text + "(" + lvi.SubItems[1].Text + ")";
+            itemR.ImageKey = lvi.ImageKey;
+            itemR.ToolTipText = lvi.Text;
 
-            listSelectItems.Items.Add(ltemR);
+            listSelectItems.Items.Add(itemR);
 
         }
 

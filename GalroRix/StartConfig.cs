@@ -18,7 +18,7 @@ namespace GalroRix
         /// <summary>
         /// These delegates let the pool thread call back onto the UI thread through Invoke.
         /// </summary>
-        private delegate void SetControlEnabledVoid(bool eeee);
+        private delegate void SetControlEnabledVoid(bool enabled);
 
         private delegate void ShowMsgVoid(string txt, MessageBoxButtons btn, MessageBoxIcon icon);
 
@@ -92,12 +92,12 @@ namespace GalroRix
         /// True restores input and hides the progress bar and status label. False does the reverse
         /// while the setup runs.
         /// </summary>
-        private void SetControlEnabled(bool eeee)
+        private void SetControlEnabled(bool enabled)
         {
-            panel1.Enabled = eeee;
-            progressBar1.Visible = !eeee;
-            btn_OK.Enabled=eeee;
-            label3.Visible=!eeee;
+            panel1.Enabled = enabled;
+            progressBar1.Visible = !enabled;
+            btn_OK.Enabled=enabled;
+            label3.Visible=!enabled;
         }
 
         /// <summary>
@@ -360,9 +360,9 @@ namespace GalroRix
             return flag;
         }
 
-        private void ServiceInstall(string service_path,string severName)
+        private void ServiceInstall(string service_path,string serviceName)
         {
-            this.Invoke(new MethodInvoker(delegate { label3.Text = "配置服务:" + severName; }));
+            this.Invoke(new MethodInvoker(delegate { label3.Text = "配置服务:" + serviceName; }));
             // The first pass removes any existing service and waits 2 s, then launches InstallUtil
             // hidden. Each pass then checks for the service, and up to 10 checks are made 3 s
             // apart. The worst case is about 2 s + 30 s per service.
@@ -370,16 +370,16 @@ namespace GalroRix
             {
                 if (i==0)
                 {
-                    if (CysabexSystemServiceTools.SystemServiceExists(severName))
+                    if (CysabexSystemServiceTools.SystemServiceExists(serviceName))
                     {
-                        CysabexSystemServiceTools.SystemServiceDel(severName);
+                        CysabexSystemServiceTools.SystemServiceDel(serviceName);
                         Thread.Sleep(2000);
                     }
                     // Process.Start does not wait for InstallUtil, so registration is detected by
                     // the checks that follow.
                     Process.Start(new ProcessStartInfo(Application.StartupPath + "\\InstallUtil.exe", "\"" + service_path + "\"") { WindowStyle = ProcessWindowStyle.Hidden });
                 }
-                if (CysabexSystemServiceTools.SystemServiceExists(severName))
+                if (CysabexSystemServiceTools.SystemServiceExists(serviceName))
                 {
                     break;
                 }
@@ -387,9 +387,9 @@ namespace GalroRix
             }
             // A failed service only shows a message. The caller still goes on to the next service
             // and the database setup.
-            if (!CysabexSystemServiceTools.SystemServiceExists(severName))
+            if (!CysabexSystemServiceTools.SystemServiceExists(serviceName))
             {
-                this.Invoke(new ShowMsgVoid(ShowMsg), new object[] { "系统服务:" + severName + " 启用失败!", MessageBoxButtons.OK, MessageBoxIcon.Hand });
+                this.Invoke(new ShowMsgVoid(ShowMsg), new object[] { "系统服务:" + serviceName + " 启用失败!", MessageBoxButtons.OK, MessageBoxIcon.Hand });
             }
         }
 
