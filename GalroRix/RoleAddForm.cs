@@ -53,8 +53,7 @@ namespace GalroRix
             {
                 return;
             }
-            DataTable _dt = new DataTable();
-            _dt = SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerUserRoleItemGetTable(_SelectRoleId);
+            DataTable _dt = SelnoRex_Main_DataBase_Class.ServerDatabaseClass.ServerUserRoleItemGetTable(_SelectRoleId);
             if (_dt == null)
             {
                 return;

@@ -388,14 +388,6 @@ namespace GalroRix
                 // UserNo is listed.
                 if (this.listSearchUserList.Items[tempDT.Rows[i]["UserNo"].ToString()] == null)
                 {
-                    try
-                    {
-                        int n1 = int.Parse(tempDT.DefaultView[i]["UserOnline"].ToString());
-                    }
-                    catch
-                    {
-                    }
-
                     ListViewItem itemT = new ListViewItem();
                     // Name holds UserNo and is the key used by the duplicate check above and by
                     // ContainsKey in addtouser.

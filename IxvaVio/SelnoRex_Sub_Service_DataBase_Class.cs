@@ -2802,7 +2802,7 @@ namespace IxvaVio
             for (int i = 0; i < UserNo.Length; i++)
             {
                 items.Add("UserNo" + i.ToString());
-                values.Add(UserNo[i].ToString());
+                values.Add(UserNo[i]);
                 if (i == UserNo.Length - 1)
                 {
                     sqlBuilder.Append("SELECT  '" + Guid.NewGuid().ToString("N") + "',@UserNo" + i.ToString() + ",@FromUserNo,'"
@@ -3699,7 +3699,7 @@ namespace IxvaVio
         /// 发送录音给某个人
         /// </summary>
         /// <returns></returns>
-        public static bool ClientRecordSoundSendTo(string userNo, string sendToUserNo, byte[] @record)
+        public static bool ClientRecordSoundSendTo(string userNo, string sendToUserNo, byte[] record)
         {
             bool re = false;
             try
@@ -4690,8 +4690,7 @@ namespace IxvaVio
                     }
                     DataSet ds = new DataSet();
                     ds.ReadXml(xmlname);
-                    string[] values = { };
-                    values = new string[3] { ds.Tables["Version"].Rows[0]["UpdateNo"].ToString(), IxvaVio.GetConfig("UpdatePort"), IxvaVio.GetConfig("IsForceUpdate") };
+                    string[] values = new string[3] { ds.Tables["Version"].Rows[0]["UpdateNo"].ToString(), IxvaVio.GetConfig("UpdatePort"), IxvaVio.GetConfig("IsForceUpdate") };
                     ds.Dispose();
                     return values;
                 }

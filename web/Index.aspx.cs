@@ -83,8 +83,6 @@ public partial class Index : System.Web.UI.Page
             DataRow[] drs = dt.Select("PWorkGroupId = '1'", "SortNum");
             for (int i = 0; i < drs.Length; i++)
             {
-                // Assigning the name to itself keeps top-level names without indentation.
-                drs[i]["WorkGroupName"] = drs[i]["WorkGroupName"].ToString();
                 todt.ImportRow(drs[i]);
 
                 GetWorkgroupTN(dt, drs[i]["WorkGroupId"].ToString(), "", todt);

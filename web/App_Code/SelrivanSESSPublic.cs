@@ -244,7 +244,7 @@ public class SelrivanSESSPublic
         //消息签收
         string CheckMsg = "消息已签收";
 
-        string Message = msgtext.ToString();
+        string Message = msgtext;
 
 
         if (Message.IndexOf(H_RecvedFile) != -1)
@@ -287,9 +287,9 @@ public class SelrivanSESSPublic
             return MessageStr;
         }
 
-        for (int i = 0; i < msgList.Count; i++, i--)
+        while (msgList.Count > 0)
         {
-            SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct msg = msgList[i];
+            SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct msg = msgList[0];
 
             //消息文本编码后显示，只还原表情图片
             msg.Detail = System.Web.HttpUtility.HtmlEncode(msg.Detail);
@@ -301,7 +301,7 @@ public class SelrivanSESSPublic
             msg.Detail = DecodeMessage(msg.Detail);
             string add_message_str = "<div class='touserinfo'>" + System.Web.HttpUtility.HtmlEncode(msg.UserNo) + @" ( " + System.Web.HttpUtility.HtmlEncode(msg.UserNo) + @" ) " + System.Web.HttpUtility.HtmlEncode(msg.MsgDateTime) + "</div>" + "<div class='usermsg'>" + msg.Detail + "</div>";
             MessageStr += add_message_str;
-            msgList.RemoveAt(i);
+            msgList.RemoveAt(0);
         }
 
         return MessageStr;
@@ -324,15 +324,14 @@ public class SelrivanSESSPublic
                 foreach (DataRow row in table.Rows)
                 {
                     byte[] MsgDetail = row["MsgDetail"] as byte[];
-                    string MsgSenderUserNO = row["MsgSender"].ToString();
                     string MsgType = row["MsgType"].ToString();
-                    int MsgState_int = 0;
+                    int MsgType_int = 0;
                     try
                     {
-                        MsgState_int = Int32.Parse(row["MsgType"].ToString());
+                        MsgType_int = Int32.Parse(MsgType);
                     }
                     catch { }
-                    if (MsgState_int == 0)
+                    if (MsgType_int == 0)
                     {
                         if (GetList == null)
                         {
@@ -341,7 +340,7 @@ public class SelrivanSESSPublic
 
                         try
                         {
-                            object obj = SelnoRex_Static_Class.SelnoRex_Standard_Class.BytesToObject(MsgDetail as byte[]);
+                            object obj = SelnoRex_Static_Class.SelnoRex_Standard_Class.BytesToObject(MsgDetail);
                             if (obj is SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct)
                             {
                                 SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct man = (SelnoRex_Static_Class.SelnoRex_UserMsg_Sturct)obj;

@@ -106,9 +106,7 @@ public partial class Client_UserDocument : BasePage
     /// </summary>
     private void LoadFile(TreeNode Tn, string dir)
     {
-        
-        string _dir = dir ;
-        string[] _files = Directory.GetFiles(_dir, "*.*", SearchOption.TopDirectoryOnly);
+        string[] _files = Directory.GetFiles(dir, "*.*", SearchOption.TopDirectoryOnly);
         foreach (string _file in _files)
         {
             FileInfo _fif = new FileInfo(_file);
