@@ -1760,15 +1760,15 @@ namespace IxvaVio
         {
             try
             {
-                string[] worgIdGroup = ClientGetUserWorkGroupId(userNo);
-                if (worgIdGroup == null)
+                string[] workGroupIds = ClientGetUserWorkGroupId(userNo);
+                if (workGroupIds == null)
                 {
                     return null;
                 }
-                string[] re = new string[worgIdGroup.Length];
-                for (int i = 0; i < worgIdGroup.Length; i++)
+                string[] re = new string[workGroupIds.Length];
+                for (int i = 0; i < workGroupIds.Length; i++)
                 {
-                    re[i] = ClientGetUserWorkGroup_Name(worgIdGroup[i]);
+                    re[i] = ClientGetUserWorkGroup_Name(workGroupIds[i]);
                 }
                 return re;
 
@@ -2696,9 +2696,9 @@ namespace IxvaVio
                 }
                 if (returnTable.Rows.Count > 0)
                 {
-                    string filenmame1 = returnTable.Rows[0]["ConfigItemValue"].ToString();
+                    string userServerAddress = returnTable.Rows[0]["ConfigItemValue"].ToString();
                     returnTable.Dispose();
-                    return filenmame1;
+                    return userServerAddress;
                 }
 
                 //如果找不到，则随机给用户分配存储器
@@ -2717,18 +2717,18 @@ namespace IxvaVio
                 int num = ran.Next(returnTable.Rows.Count);
 
                 //随机存储用户资料日记
-                string filenmame = returnTable.Rows[num]["DServerAddress"].ToString();
+                string serverAddress = returnTable.Rows[num]["DServerAddress"].ToString();
 
                 returnTable.Dispose();
                 #region 把随机的用户文件准备地放进去
 
                 msgSql = "INSERT INTO UserConfigTable(CId,ConfigItem,ConfigItemValue,UserNo) VALUES (@CId,@ConfigItem,@ConfigItemValue,@UserNo)";
                 string[] items1 = { "CId", "ConfigItem", "ConfigItemValue", "UserNo" };
-                object[] values1 = { Guid.NewGuid().ToString("N"), "DocumentServerAddress", filenmame, tuPreName + userNo };
+                object[] values1 = { Guid.NewGuid().ToString("N"), "DocumentServerAddress", serverAddress, tuPreName + userNo };
                 bool ms = UserDataServerModifyDataBase(msgSql, items1, values1, "ClientGetDocumentServerList");
                 if (ms)
                 {
-                    return filenmame;
+                    return serverAddress;
                 }
 
                 #endregion
@@ -2904,7 +2904,7 @@ namespace IxvaVio
         /// <returns></returns>
         public static bool ClientMsgGroupModify(string msgGroupId, string msgGroupName, string msgGroupDetail, string msgGroupRemark, string userNo)
         {
-            bool isCreate = false;
+            bool isModify = false;
             try
             {
                 int isCanDo = ClientMsgGroupGetUserAdmin(msgGroupId, userNo);
@@ -2915,12 +2915,12 @@ namespace IxvaVio
                 string msgSql = "UPDATE MsgGroupList SET MsgGroupName =@MsgGroupName,MsgGroupDetail =@MsgGroupDetail,MsgGroupRemark =@MsgGroupRemark WHERE MsgGroupId =@MsgGroupId";
                 string[] items = { "MsgGroupName", "MsgGroupDetail", "MsgGroupRemark", "MsgGroupId" };
                 object[] values = { msgGroupName, msgGroupDetail, msgGroupRemark, msgGroupId };
-                isCreate = UserDataServerModifyDataBase(msgSql, items, values, "ClientMsgGroupModify");
+                isModify = UserDataServerModifyDataBase(msgSql, items, values, "ClientMsgGroupModify");
             }
             catch
             {
             }
-            return isCreate;
+            return isModify;
         }
 
         /// <summary>
@@ -2931,7 +2931,7 @@ namespace IxvaVio
         /// <returns></returns>
         public static bool ClientMsgGroupDel(string msgGroupId, string userNo)
         {
-            bool isCreate = false;
+            bool isDelete = false;
             try
             {
                 int isCanDo = ClientMsgGroupGetUserAdmin(msgGroupId, userNo);
@@ -2942,7 +2942,7 @@ namespace IxvaVio
                 string msgSql = "Delete From MsgGroupList Where MsgGroupId =@MsgGroupId";
                 string[] items = { "MsgGroupId" };
                 object[] values = { msgGroupId };
-                isCreate = UserDataServerModifyDataBase(msgSql, items, values, "ClientMsgGroupDel");
+                isDelete = UserDataServerModifyDataBase(msgSql, items, values, "ClientMsgGroupDel");
                 msgSql = "Delete From MsgGroupMessageTable Where MsgGroupId =@MsgGroupId";
                 UserMsgServerModifyDataBase(msgSql, items, values, "ClientMsgGroupDel");
                 msgSql = "Delete From MsgGroupMessageUserList Where MsgGroupId =@MsgGroupId";
@@ -2951,7 +2951,7 @@ namespace IxvaVio
             catch
             {
             }
-            return isCreate;
+            return isDelete;
         }
 
         /// <summary>

@@ -38,32 +38,32 @@ public class SelrivanSESSPublic
     /// <returns>状态码对应的显示方式</returns>
     public static string GetUserOnlineStateIcon(string online)
     {
-        string NewImagePatch = string.Empty;
+        string ImagePath = string.Empty;
         switch (online)
         {
             case "0":
-                NewImagePatch = "../images/s94-2.png";
+                ImagePath = "../images/s94-2.png";
                 break;
             case "1":
-                NewImagePatch = "../images/s94-1.png";
+                ImagePath = "../images/s94-1.png";
                 break;
             case "2":
-                NewImagePatch = "../images/s94-3.png";
+                ImagePath = "../images/s94-3.png";
                 break;
             case "3":
-                NewImagePatch = "../images/s94-2.png";
+                ImagePath = "../images/s94-2.png";
                 break;
             case "4":
-                NewImagePatch = "../images/sWeb-1.png";
+                ImagePath = "../images/sWeb-1.png";
                 break;
             case "5":
-                NewImagePatch = "../images/sWeb-1.png";
+                ImagePath = "../images/sWeb-1.png";
                 break;
             default:
-                NewImagePatch = "../images/s94-2.png";
+                ImagePath = "../images/s94-2.png";
                 break;
         }
-        return NewImagePatch;
+        return ImagePath;
     }
 
     /// <summary>
@@ -150,10 +150,10 @@ public class SelrivanSESSPublic
         StreamWriter swriter = null;
         try
         {
-            string msgpatch = System.Web.HttpContext.Current.Server.MapPath("..");
-            msgpatch = msgpatch.Substring(0, msgpatch.LastIndexOf(Path.DirectorySeparatorChar)) + @"\Server_Plug_in\Abet_File\ServerMsgList\" + Guid.NewGuid().ToString("N") + ".sisenmsg";
+            string msgPath = System.Web.HttpContext.Current.Server.MapPath("..");
+            msgPath = msgPath.Substring(0, msgPath.LastIndexOf(Path.DirectorySeparatorChar)) + @"\Server_Plug_in\Abet_File\ServerMsgList\" + Guid.NewGuid().ToString("N") + ".sisenmsg";
 
-            swriter = new StreamWriter(msgpatch, false, System.Text.Encoding.UTF8);
+            swriter = new StreamWriter(msgPath, false, System.Text.Encoding.UTF8);
             swriter.WriteLine(isUserMsg.ToString());
             swriter.WriteLine(userNO);
             swriter.WriteLine(toUserNO);
