@@ -6,7 +6,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace IxvaVio.Tests
 {
     /// <summary>
-    /// L11 message groups and group join requests.
+    /// Message groups and group join requests.
     /// </summary>
     public class MsgGroupTests
     {
@@ -16,7 +16,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L11_GroupLifecycleMembersAndMessages()
+        public void GroupLifecycleMembersAndMessages()
         {
             string owner = Db.NewUser(null);
             string member = Db.NewUser(null);
@@ -45,7 +45,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L11_OnlyAdminsModifyAndOnlyTheCreatorDeletes()
+        public void OnlyAdminsModifyAndOnlyTheCreatorDeletes()
         {
             string owner = Db.NewUser(null);
             string member = Db.NewUser(null);
@@ -67,7 +67,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L11_JoinRequests()
+        public void JoinRequests()
         {
             string owner = Db.NewUser(null);
             string asker = Db.NewUser(null);

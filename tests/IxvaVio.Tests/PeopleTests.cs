@@ -5,7 +5,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace IxvaVio.Tests
 {
     /// <summary>
-    /// L4 own profile, L5 contacts, L6 contact requests, L7 departments, L8 directory.
+    /// Own profile, contacts, contact requests, departments, directory.
     /// </summary>
     public class PeopleTests
     {
@@ -15,7 +15,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L4_OwnProfileIconsAndConfig()
+        public void OwnProfileIconsAndConfig()
         {
             string user = Db.NewUser(null);
             DataTable me = Sub.ClientGetMyInfo(user);
@@ -44,7 +44,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L5_ContactsAndContactGroups()
+        public void ContactsAndContactGroups()
         {
             string user = Db.NewUser(null);
             string friend = Db.NewUser(null);
@@ -70,7 +70,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L6_ContactRequests()
+        public void ContactRequests()
         {
             string user = Db.NewUser(null);
             string to = Db.NewUser(null);
@@ -86,7 +86,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L7_Departments()
+        public void Departments()
         {
             string wg = Db.NewWorkGroup("研发部");
             string user = Db.NewUser(wg);
@@ -100,7 +100,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L8_DirectorySearchAndCounts()
+        public void DirectorySearchAndCounts()
         {
             string wg = Db.NewWorkGroup("市场部");
             string user = Db.NewUser(wg);

@@ -8,7 +8,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace IxvaVio.Tests
 {
     /// <summary>
-    /// L3 online tracking, L9 offline messages, L10 server lists and file sends, L12 notices, roles and links.
+    /// Online tracking, offline messages, server lists and file sends, notices, roles and links.
     /// </summary>
     public class ServerTests
     {
@@ -18,7 +18,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L3_OnlineTracking()
+        public void OnlineTracking()
         {
             string user = Db.NewUser(null);
             Assert.False(Sub.ServerSetUserOnline(user, "1", "10.0.0.1"));
@@ -47,7 +47,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L9_OfflineWatchedPluginAndVoiceMessages()
+        public void OfflineWatchedPluginAndVoiceMessages()
         {
             string user = Db.NewUser(null);
             string id = Db.NewId("m");
@@ -71,7 +71,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L10_ServerListsAndFileSends()
+        public void ServerListsAndFileSends()
         {
             var main = Db.Database("SelnoRex-Main-Service-DataBase");
             string map = Db.NewId("map");
@@ -99,7 +99,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L12_NoticesRolesAndLinks()
+        public void NoticesRolesAndLinks()
         {
             string wg = Db.NewWorkGroup("通知部");
             string user = Db.NewUser(wg);

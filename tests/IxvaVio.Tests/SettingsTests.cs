@@ -15,7 +15,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L1_ConfigLogAndVersion()
+        public void ConfigLogAndVersion()
         {
             IxvaVio.SaveConfig("ServerKeys", "k1");
             IxvaVio.SaveConfig("ServerName", Db.ServerName);
@@ -38,7 +38,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L1_ConnectionStringsFromIniWhenHostSetNone()
+        public void ConnectionStringsFromIniWhenHostSetNone()
         {
             IxvaVio.SaveConfig("ServerName", Db.ServerName);
             string dir = Path.Combine(Application.StartupPath, "SubConfig");

@@ -13,7 +13,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L2_SignInAndOut()
+        public void SignInAndOut()
         {
             string wg = Db.NewWorkGroup("销售部");
             string other = Db.NewUser(wg);
@@ -34,7 +34,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L2_LoginCodes()
+        public void LoginCodes()
         {
             string user = Db.NewUser(null);
             Assert.Equal(1, Sub.ClientUserLogin(user, "wrong", "1", "mac", "pc", "v"));
@@ -49,7 +49,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L2_RegistrationStateFollowsClientRegisterUserIsAccess()
+        public void RegistrationStateFollowsClientRegisterUserIsAccess()
         {
             IxvaVio.SaveConfig("ClientRegisterUserIsAccess", "False");
             // The approved state, once read, is kept for the life of the process: start from the unapproved one.
@@ -67,7 +67,7 @@ namespace IxvaVio.Tests
         }
 
         [Fact]
-        public void L2_SetUserOnlineUpdatesElseInserts()
+        public void SetUserOnlineUpdatesElseInserts()
         {
             string user = Db.NewUser(null);
             Assert.Equal(0, Sub.ClientGetUserOnlineState(user));

@@ -14,7 +14,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace Tool.Tests
 {
     /// <summary>
-    /// G6 message groups and G7 the 2010 database import, through the tool's handlers.
+    /// Message groups and the 2010 database import, through the tool's handlers.
     /// </summary>
     public class GroupTests
     {
@@ -35,7 +35,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G6_RefreshAddModifyDeleteAndFind()
+        public void RefreshAddModifyDeleteAndFind()
         {
             Ui.Run(() =>
             {
@@ -109,7 +109,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G6_EmptyNameAndFindTextAreRefused()
+        public void EmptyNameAndFindTextAreRefused()
         {
             Ui.Run(() =>
             {
@@ -135,7 +135,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G7_ImportsOfAFileThatIsNoMdb()
+        public void ImportsOfAFileThatIsNoMdb()
         {
             Ui.Run(() =>
             {
@@ -220,7 +220,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G7_Import2010TwiceLogsFailedRowsAndGoesOn()
+        public void Import2010TwiceLogsFailedRowsAndGoesOn()
         {
             string top = Db.NewId("wg");
             string sub = Db.NewId("wg");
@@ -254,7 +254,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G7_MsgGroupImportTwiceKeepsEachMemberOnce()
+        public void MsgGroupImportTwiceKeepsEachMemberOnce()
         {
             string owner = Db.NewUser(null);
             string member = Db.NewUser(null);

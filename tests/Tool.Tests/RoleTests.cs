@@ -12,7 +12,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace Tool.Tests
 {
     /// <summary>
-    /// G5 roles and G8 account approval, through the tool's forms and handlers.
+    /// Roles and account approval, through the tool's forms and handlers.
     /// </summary>
     public class RoleTests
     {
@@ -48,7 +48,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G5_RoleListAddModifyAndDelete()
+        public void RoleListAddModifyAndDelete()
         {
             Ui.Run(() =>
             {
@@ -84,7 +84,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G5_DefaultRolesAreNotChangedOrDeleted()
+        public void DefaultRolesAreNotChangedOrDeleted()
         {
             Ui.Run(() =>
             {
@@ -111,7 +111,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G5_AssignRemoveAndDropUsers()
+        public void AssignRemoveAndDropUsers()
         {
             Ui.Run(() =>
             {
@@ -184,7 +184,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G5_RoleItemsRoundTrip()
+        public void RoleItemsRoundTrip()
         {
             Ui.Run(() =>
             {
@@ -218,7 +218,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G8_AccountApproval()
+        public void AccountApproval()
         {
             Ui.Run(() =>
             {

@@ -11,7 +11,7 @@ using Config = SelnoRex_Server_Static_Class.SelnoRex_Server_Static_ConfigClass;
 namespace Tool.Tests
 {
     /// <summary>
-    /// G11 the first-run setup, from the tool's start with text in SelnoRex-Controls-Config.ini.
+    /// The first-run setup, from the tool's start with text in SelnoRex-Controls-Config.ini.
     /// </summary>
     public class SetupTests
     {
@@ -38,7 +38,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G11_MySqlPathFromTheToolsStart()
+        public void MySqlPathFromTheToolsStart()
         {
             Ui.Run(() =>
             {
@@ -63,7 +63,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G11_SqlServerPathStopsAtItsConnectionMessage()
+        public void SqlServerPathStopsAtItsConnectionMessage()
         {
             Ui.Run(() =>
             {

@@ -13,7 +13,7 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace Tool.Tests
 {
     /// <summary>
-    /// G1 start, G2 services, G3 log viewer, G4 online users, G9 restart settings, G10 window commands, G12 link list.
+    /// Start, services, log viewer, online users, restart settings, window commands, link list.
     /// </summary>
     public class StartTests
     {
@@ -23,7 +23,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G1_G2_StartSequenceAndServices()
+        public void StartSequenceAndServices()
         {
             Ui.Run(() =>
             {
@@ -55,7 +55,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G1_LockPasswordIsAskedOnlyWhenStored()
+        public void LockPasswordIsAskedOnlyWhenStored()
         {
             Ui.Run(() =>
             {
@@ -85,7 +85,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G1_FailedStartStepIsShown()
+        public void FailedStartStepIsShown()
         {
             Ui.Run(() =>
             {
@@ -100,7 +100,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G2_FailedStartStopsTheControlsServiceAgain()
+        public void FailedStartStopsTheControlsServiceAgain()
         {
             Ui.Run(() =>
             {
@@ -118,7 +118,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G4_OnlineUsersCountLineAndSorting()
+        public void OnlineUsersCountLineAndSorting()
         {
             Ui.Run(() =>
             {
@@ -154,7 +154,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G3_LogViewerShowsTheChosenLog()
+        public void LogViewerShowsTheChosenLog()
         {
             Ui.Run(() =>
             {
@@ -176,7 +176,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G9_RestartSettingsSavedAndShownAtNextStart()
+        public void RestartSettingsSavedAndShownAtNextStart()
         {
             Ui.Run(() =>
             {
@@ -197,7 +197,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G10_WindowTrayAndMenuCommands()
+        public void WindowTrayAndMenuCommands()
         {
             Ui.Run(() =>
             {
@@ -224,7 +224,7 @@ namespace Tool.Tests
         }
 
         [Fact]
-        public void G12_LinkList()
+        public void LinkList()
         {
             Ui.Run(() =>
             {

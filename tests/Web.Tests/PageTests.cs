@@ -39,7 +39,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W1_W3_SignInShowsMainPageAndSignOutEndsTheSession()
+        public void SignInShowsMainPageAndSignOutEndsTheSession()
         {
             string user = Db.NewUser(null);
             Browser b = SignIn(user);
@@ -54,7 +54,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W1_SignInMessages()
+        public void SignInMessages()
         {
             string user = Db.NewUser(null);
             Browser b = _site.NewBrowser().Get("Default.aspx");
@@ -64,7 +64,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W3_ClientPagesWithoutSessionGoToError()
+        public void ClientPagesWithoutSessionGoToError()
         {
             Browser b = _site.NewBrowser();
             foreach (string page in new[] { "Main-Client", "FriendList", "WorkGroupList", "MsgGroupList", "MsgSession", "MsgForm", "GroupMsgForm", "UserDocument" })
@@ -74,7 +74,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W2_Register()
+        public void Register()
         {
             string top = TopWorkGroup("总部");
             string sub = Db.NewId("wg");
@@ -98,7 +98,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W2_RegisterValidation()
+        public void RegisterValidation()
         {
             string taken = Db.NewUser(null);
             Browser b = _site.NewBrowser().Get("Index.aspx");
@@ -111,7 +111,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W4_W5_ContactsAndDepartmentTrees()
+        public void ContactsAndDepartmentTrees()
         {
             string dept = "销售部" + Guid.NewGuid().ToString("N").Substring(0, 4);
             string wg = TopWorkGroup(dept);
@@ -131,7 +131,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W6_W7_W8_W9_GroupsConversationsAndSending()
+        public void GroupsConversationsAndSending()
         {
             string other = Db.NewUser(null);
             string user = Db.NewUser(null);
@@ -160,7 +160,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W10_DocumentTreeAndDownload()
+        public void DocumentTreeAndDownload()
         {
             string user = Db.NewUser(null);
             string root = Path.Combine(GetDocumentPath(), "UserDocuments", user);

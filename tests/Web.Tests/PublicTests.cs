@@ -9,12 +9,12 @@ using Sub = IxvaVio.SelnoRex_Sub_Service_DataBase_Class;
 namespace Web.Tests
 {
     /// <summary>
-    /// W11: the public calls of SelrivanSESSPublic that need no request.
+    /// The public calls of SelrivanSESSPublic that need no request.
     /// </summary>
     public class PublicTests
     {
         [Fact]
-        public void W11_IconsAndDecodeMessage()
+        public void IconsAndDecodeMessage()
         {
             Assert.Equal("../images/s94-1.png", SelrivanSESSPublic.GetUserOnlineStateIcon("1"));
             Assert.Equal("../images/sWeb-1.png", SelrivanSESSPublic.GetUserOnlineStateIcon("5"));
@@ -30,7 +30,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void W11_GroupMessagesReadAndFormatted()
+        public void GroupMessagesReadAndFormatted()
         {
             Db.UseHostSettings();
             string owner = Db.NewUser(null);
