@@ -756,8 +756,8 @@ namespace IxvaVio
                     isExist = ClientUserFriendGroupExist(userNo, newWorkgroupId);
                     if (!isExist)
                     {
-                        bool isM = ClientUserFriendGroupAdd(userNo, newWorkgroupId, "1", workgroupIdAndName[1], "9990");
-                        if (!isM)
+                        bool isAdded = ClientUserFriendGroupAdd(userNo, newWorkgroupId, "1", workgroupIdAndName[1], "9990");
+                        if (!isAdded)
                         {
                             continue;
                         }
@@ -960,10 +960,10 @@ namespace IxvaVio
                                 + "UserClientVesion =@UserClientVesion,UserComputerName =@UserComputerName,UserTcpAddress=@UserTcpAddress,UserAtServerName=@UserAtServerName,SubServerName=@SubServerName WHERE UserNo =@UserNo";
             string[] items = { "UserOnline", "UserMAC", "UserLastDateTime", "UserClientVesion", "UserComputerName", "UserTcpAddress", "UserAtServerName", "SubServerName", "UserNo" };
             object[] values = { user_online, user_mac, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), version, computerName, clientIp, SubServerName, SubServerName, userNo };
-            bool msgs = UserDataServerModifyDataBase(updateString, items, values, "ClientSetUserOnline(IP版本)");
-            if (msgs)
+            bool isSet = UserDataServerModifyDataBase(updateString, items, values, "ClientSetUserOnline(IP版本)");
+            if (isSet)
             {
-                return msgs;
+                return isSet;
             }
 
             #endregion
@@ -979,11 +979,11 @@ namespace IxvaVio
                                 "UserAtServerName", "SubServerName", "UserClientVesion", "UserComputerName", "UserTcpAddress" };
             object[] values1 = { userNo, userNo, user_online, user_mac, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), 
                                  SubServerName, SubServerName, version, computerName, clientIp };
-            msgs = UserDataServerModifyDataBase(updateString, items1, values1, "ClientSetUserOnline(IP版本)");
+            isSet = UserDataServerModifyDataBase(updateString, items1, values1, "ClientSetUserOnline(IP版本)");
 
             #endregion
 
-            return msgs;
+            return isSet;
         }
 
         #endregion
@@ -3481,15 +3481,15 @@ namespace IxvaVio
                 }
 
                 //批量修改用户消息表
-                int rvlenth = (msgId.Length + 1) * 100;
+                int keepLength = (msgId.Length + 1) * 100;
                 string sqltext = null;
                 switch (_DataBaseType)
                 {
                     case DataBaseType.MYSQL:
-                        sqltext = "UPDATE MsgGroupMessageUserList SET MsgIdList =CONCAT(RIGHT(MsgIdList," + rvlenth.ToString() + "),@MsgIdItem) Where MsgGroupId =@MsgGroupId And UserNo <> @UserNo";
+                        sqltext = "UPDATE MsgGroupMessageUserList SET MsgIdList =CONCAT(RIGHT(MsgIdList," + keepLength.ToString() + "),@MsgIdItem) Where MsgGroupId =@MsgGroupId And UserNo <> @UserNo";
                         break;
                     default:
-                        sqltext = "UPDATE MsgGroupMessageUserList SET MsgIdList =RIGHT(MsgIdList," + rvlenth.ToString() + ")+@MsgIdItem Where MsgGroupId =@MsgGroupId And UserNo <> @UserNo";
+                        sqltext = "UPDATE MsgGroupMessageUserList SET MsgIdList =RIGHT(MsgIdList," + keepLength.ToString() + ")+@MsgIdItem Where MsgGroupId =@MsgGroupId And UserNo <> @UserNo";
                         break;
                 }
                 string[] items1 = { "MsgIdItem", "MsgGroupId", "UserNo" };
