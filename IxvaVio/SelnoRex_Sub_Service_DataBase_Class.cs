@@ -939,11 +939,11 @@ namespace IxvaVio
             }
             if (user_mac == null || user_mac == "")
             {
-                user_mac = "未知";
+                user_mac = userNo + computerName;
             }
-            if (user_mac.Length > 30)
+            if (user_mac.Length > 50)
             {
-                user_mac = "未知";
+                user_mac = user_mac.Substring(0, 49);
             }
             if (computerName == null || computerName == "")
             {

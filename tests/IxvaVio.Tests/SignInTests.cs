@@ -43,6 +43,9 @@ namespace IxvaVio.Tests
             Sub.ClientSetUserOnline(user, "1", "mac", "pc", "v");
             Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));
             Assert.Equal(2, Sub.ClientUserLogin(user, "pw", "1", "othermac", "pc", "v"));
+            string longMac = new string('m', 40);
+            Sub.ClientSetUserOnline(user, "1", longMac, "pc", "v");
+            Assert.Equal(0, Sub.ClientUserLogin(user, "pw", "1", longMac, "pc", "v"));
 
             Sub._SqlConnStr_UserData = "Server=127.0.0.1;Port=1;database=x;uid=root;pwd=123;Connection Timeout=2;";
             Assert.Equal(3, Sub.ClientUserLogin(user, "pw", "1", "mac", "pc", "v"));

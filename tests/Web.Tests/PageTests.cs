@@ -59,7 +59,9 @@ namespace Web.Tests
             string user = Db.NewUser(null);
             Browser b = _site.NewBrowser().Get("Default.aspx");
             Assert.Equal("没有当前用户！", b.Post("txt_UserNo", user, "txtUserpass", "bad", "Button1", "登录").Span("Label1"));
-            SignIn(user);
+            Browser again = SignIn(user).PostBack("lnbLoginOut", "");
+            Assert.EndsWith("Client/Main-Client.aspx", again.Post("txt_UserNo", user, "txtUserpass", "pw", "Button1", "登录").Url);
+            Sub.ClientSetUserOnline(user, "1", "othermac", "pc", "v");
             Assert.Equal("已经登录了！", b.Post("txt_UserNo", user, "txtUserpass", "pw", "Button1", "登录").Span("Label1"));
         }
 
