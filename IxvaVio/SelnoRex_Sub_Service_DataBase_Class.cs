@@ -608,14 +608,7 @@ namespace IxvaVio
                     dt.Dispose();
                     return 1;
                 }
-                if (user_mac == "" || user_mac == null)
-                {
-                    user_mac = userNo + computerName;
-                }
-                if (user_mac.Length > 50)
-                {
-                    user_mac = user_mac.Substring(0, 49);
-                }
+                user_mac = ClientUserMac(userNo, user_mac, computerName);
                 if (dt.Rows[0]["UserMAC"].ToString() != "" && dt.Rows[0]["UserMAC"].ToString() != user_mac)
                 {
                     dt.Dispose();
@@ -786,6 +779,22 @@ namespace IxvaVio
             }
         }
 
+        /// <summary>
+        /// 登录比较与在线记录共用的MAC：为空时取用户编号+计算机名，超过50位时截取前49位
+        /// </summary>
+        private static string ClientUserMac(string userNo, string user_mac, string computerName)
+        {
+            if (user_mac == "" || user_mac == null)
+            {
+                user_mac = userNo + computerName;
+            }
+            if (user_mac.Length > 50)
+            {
+                user_mac = user_mac.Substring(0, 49);
+            }
+            return user_mac;
+        }
+
         private static string _userState = "0";
         /// <summary>
         /// 默认新用户审核状态是否为允许
@@ -937,14 +946,7 @@ namespace IxvaVio
             {
                 clientIp = "未知";
             }
-            if (user_mac == null || user_mac == "")
-            {
-                user_mac = userNo + computerName;
-            }
-            if (user_mac.Length > 50)
-            {
-                user_mac = user_mac.Substring(0, 49);
-            }
+            user_mac = ClientUserMac(userNo, user_mac, computerName);
             if (computerName == null || computerName == "")
             {
                 computerName = "未知";
